@@ -1,0 +1,19 @@
+using System;
+
+namespace LibNiconico.NiconicoApi.Extentions
+{
+    class TimeSpanExtension
+    {
+        internal static TimeSpan ParseFromNicoVideoLength(string value)
+        {
+            // The first field is total minutes, not hours: "75:30" gives 1 hour 15 minutes 30
+            // seconds.
+            var vals = value.Split(':');
+            if (vals.Length != 2) throw new InvalidCastException("適切な位置に区切り文字が存在しません");
+            var sec = int.Parse(vals[0]);
+            var min = sec / 60;
+            var secs = sec % 60;
+            return new TimeSpan(min, secs, int.Parse(vals[1]));
+        }
+    }
+}
