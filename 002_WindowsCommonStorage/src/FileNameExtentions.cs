@@ -7,6 +7,11 @@ namespace WindowsCommonStorage
     /// </summary>
     internal static class FileNameExtentions
     {
+        internal static string GetUniqueName(string path)
+        {
+            return GetUniqueName(path, 1);
+        }
+
         internal static string GetUniqueName(string path, int count)
         {
             var name = string.Format("{0}({1})", path, count);

@@ -29,6 +29,18 @@ namespace LibNiconico.NiconicoApi.Exceptions
             return new NicoApiException("Http通信中に何らかの障害が発生したか、もしくはサーバー接続に失敗しました", e);
         }
 
+        //サーバーへの接続に失敗した
+        public static NicoApiException CreateConnectFailedException(Exception e)
+        {
+            return new NicoApiException("サーバーへの接続に失敗しました", e);
+        }
+
+        //レスポンスの読み込みに失敗した
+        public static NicoApiException CreateLoadFailedException(Exception e)
+        {
+            return new NicoApiException("レスポンスの読み込みに失敗しました", e);
+        }
+
         //既にログインしているのに再度ログインしようとした
         public static NicoApiException CreateLoggedException()
         {

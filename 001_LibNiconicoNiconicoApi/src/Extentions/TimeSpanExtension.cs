@@ -2,9 +2,9 @@ using System;
 
 namespace LibNiconico.NiconicoApi.Extentions
 {
-    class TimeSpanExtension
+    static class TimeSpanExtension
     {
-        internal static TimeSpan ParseFromNicoVideoLength(string value)
+        internal static TimeSpan ParseFromNicoVideoLength(this string value)
         {
             // The first field is total minutes, not hours: "75:30" gives 1 hour 15 minutes 30
             // seconds.

@@ -74,7 +74,7 @@ namespace LibNiconico.NiconicoApi.Extentions
                 );
         }
 
-        internal static string GetValueAsString(string value)
+        internal static string GetValueAsString(this string value)
         {
             if (value != null)
                 return value;
@@ -293,7 +293,7 @@ namespace LibNiconico.NiconicoApi.Extentions
         /// Returns the converted first descendant at any depth, or default(T) when the element is
         /// null or has no match.
         /// </summary>
-        internal static T Parse<T>(XElement element, XName name, Func<XElement, T> func)
+        internal static T Parse<T>(this XElement element, XName name, Func<XElement, T> func)
         {
             if (element == null) return default(T);
             var items = element.Descendants(name).Select(item => func(item));

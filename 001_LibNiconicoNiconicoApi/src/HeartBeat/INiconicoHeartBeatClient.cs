@@ -1,5 +1,4 @@
 using System;
-using LibNiconico.Net.Http;
 
 namespace LibNiconico.NiconicoApi.HeartBeat
 {

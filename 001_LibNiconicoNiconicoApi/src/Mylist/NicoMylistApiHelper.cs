@@ -1,6 +1,5 @@
 using LibNiconico.NiconicoApi.Internal;
 using LibNiconico.NiconicoApi.Internal.Http;
-using LibNiconico.NiconicoApi.Users;
 using LibNiconico.NiconicoApi.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,10 +1,8 @@
-using LibNiconico.Net.Http;
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Threading.Tasks;
 using System.IO;
-using LibNiconico.Net;
 using LibNiconico.NiconicoApi.Internal;
 
 namespace LibNiconico.NiconicoApi.Internal.Http

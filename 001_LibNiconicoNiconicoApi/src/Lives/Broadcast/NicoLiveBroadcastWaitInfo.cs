@@ -1,7 +1,6 @@
 using LibNiconico.NiconicoApi.Exceptions;
 using LibNiconico.NiconicoApi.Extentions;
 using LibNiconico.NiconicoApi.Internal;
-using LibNiconico.Utils;
 
 
 namespace LibNiconico.NiconicoApi.Lives.Broadcast

@@ -1,5 +1,4 @@
 using System;
-using LibNiconico.NiconicoApi.Internal.Authentication;
 using LibNiconico.NiconicoApi.Internal;
 using LibNiconico.NiconicoApi.Extentions;
 

@@ -1,5 +1,4 @@
 using LibNiconico.NiconicoApi.Internal;
-using LibNiconico.Utils;
 
 namespace LibNiconico.NiconicoApi.Videos.ThumbInfo
 {

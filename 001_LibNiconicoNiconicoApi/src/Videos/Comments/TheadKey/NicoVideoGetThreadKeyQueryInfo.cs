@@ -1,5 +1,4 @@
 using LibNiconico.NiconicoApi.Internal;
-using LibNiconico.NiconicoApi.Authentication;
 using LibNiconico.NiconicoApi.Extentions;
 
 namespace LibNiconico.NiconicoApi.Videos.Comments.TheadKey
