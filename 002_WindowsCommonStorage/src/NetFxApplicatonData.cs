@@ -55,14 +55,14 @@ namespace WindowsCommonStorage
                     builder.AppendFormat("{0:X2}", result);
                 }
 
-                var separator = @"\WindowsStorageData\";
+                var separator = "WindowsStorageData";
                 // The assembly name is prefixed so the folder stays readable; the hash alone
                 // depends only on the GUID.
                 var hash = assembly.GetName().Name + "_" + builder.ToString();
 
-                var romingPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + separator + hash;
-                var localPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + separator + hash;
-                var tempPath = Path.GetTempPath() + separator + hash;
+                var romingPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), separator, hash);
+                var localPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), separator, hash);
+                var tempPath = Path.Combine(Path.GetTempPath(), separator, hash);
 
                 // Existing folders are reused, so data survives restarts.
                 var task1 = Task.Factory.StartNew(() => romingFolder = new NetFxStorageFolder() { _folder = Directory.Exists(romingPath) ? new DirectoryInfo(romingPath) : Directory.CreateDirectory(romingPath) });

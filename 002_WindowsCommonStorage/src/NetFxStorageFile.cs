@@ -26,7 +26,7 @@ namespace WindowsCommonStorage
 
         protected internal override string ProtectedPath
         {
-            get { return EnvironmentFile.Directory.FullName; }
+            get { return EnvironmentFile.FullName; }
         }
 
         protected internal override string ProtectedName
@@ -53,7 +53,7 @@ namespace WindowsCommonStorage
         {
             // The candidate path is the current folder plus the desired name; the collision check
             // below runs against this exact path before any move.
-            string uniqueName = EnvironmentFile.Directory.FullName + "\\" + desiredName;
+            string uniqueName = System.IO.Path.Combine(EnvironmentFile.Directory.FullName, desiredName);
 
             if (System.IO.File.Exists(uniqueName))
             {

@@ -52,9 +52,9 @@ namespace WindowsCommonStorage
 
         protected internal async override Task<CommonStorageFolder> ProtectedCreateFolderAsync(string desiredName, CommonCreationCollisionOption option)
         {
-            // The path is built by plain concatenation with a backslash; desiredName is not
-            // validated, so a name containing separators reaches outside this folder.
-            string path = EnvironmentFolder.FullName + "\\" + desiredName;
+            // The path is joined with the platform's separator; desiredName is not validated, so a
+            // name containing separators reaches outside this folder.
+            string path = System.IO.Path.Combine(EnvironmentFolder.FullName, desiredName);
             if(Directory.Exists(path))
             {
                 switch (option)
@@ -87,7 +87,7 @@ namespace WindowsCommonStorage
 
         protected internal async override Task<CommonStorageFile> ProtectedCreateFileAsync(string desiredName, CommonCreationCollisionOption option)
         {
-            string path = EnvironmentFolder.FullName + "\\" + desiredName;
+            string path = System.IO.Path.Combine(EnvironmentFolder.FullName, desiredName);
             if(File.Exists(path))
             {
                 switch(option)
@@ -146,7 +146,7 @@ namespace WindowsCommonStorage
         protected internal async override Task ProtectedRenameAsync(string desiredName, CommonNameCollisionOption option)
         {
             // Parent is null for a root directory, so renaming a drive root throws here.
-            string path = EnvironmentFolder.Parent.FullName + "\\" + desiredName;
+            string path = System.IO.Path.Combine(EnvironmentFolder.Parent.FullName, desiredName);
             if(Directory.Exists(path))
             {
                 // OpenIfExists has no case, so it falls through to MoveTo against an existing
@@ -219,9 +219,8 @@ namespace WindowsCommonStorage
         }
         private void cm(object sender)
         {
-            // Non-recursive delete, so this throws for a folder that still holds files or
-            // subfolders.
-            EnvironmentFolder.Delete();
+            // Recursive delete, so the folder's files and subfolders go with it.
+            EnvironmentFolder.Delete(true);
         }
 
         internal DirectoryInfo _folder;
