@@ -11,6 +11,16 @@ namespace LibNiconico.NiconicoApi.Extentions
     /// 
     public class QueryStrings : Dictionary<string, string>
     {
+        /// <summary>
+        /// 値の取得と設定
+        /// 存在しないキーを読むとnull
+        /// </summary>
+        public new string this[string key]
+        {
+            get { return TryGetValue(key, out var value) ? value : null; }
+            set { base[key] = value; }
+        }
+
         /// 
 
         /// 付加文字列の取得
