@@ -33,6 +33,32 @@ namespace BackEnd.Tests
             return account;
         }
 
+        /// <summary>A live on air in a new community of the owner's, with five past chats a minute apart.</summary>
+        public Live NewLive(Account owner)
+        {
+            var n = ++next;
+            var now = DateTimeOffset.Now;
+            var community = new Community { Id = "co" + n, Name = "community " + n, Level = n % 10 + 1 };
+            community.MemberIds.Add(owner.UserId);
+            var live = new Live { Id = "lv" + n, Title = "live " + n, Description = "live description " + n, CommunityId = community.Id, OwnerId = owner.UserId, OpenTime = now.AddMinutes(-10), StartTime = now.AddMinutes(-10), EndTime = now.AddHours(1), OnAir = true };
+            for (var i = 1; i <= 5; i++)
+            {
+                live.Chats.Add(new Chat { Date = now.AddMinutes(i - 6), UserId = "9" + i, Body = "past " + i });
+            }
+            lock (Server)
+            {
+                Server.Communities.Add(community);
+                Server.Lives.Add(live);
+            }
+            return live;
+        }
+
+        /// <summary>Waits for a task that an event completes, failing after ten seconds.</summary>
+        public static Task<T> Within<T>(TaskCompletionSource<T> source)
+        {
+            return source.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        }
+
         public async Task<NicoApiHelper> SignInAsync(Account account)
         {
             var api = new NicoApiHelper();

@@ -53,6 +53,7 @@ namespace NiconicoServer
             }
 
             AddVideoRoutes();
+            AddLiveRoutes();
 
             proxy = Listen(client => HandleHttpAsync(client));
             ProxyPort = ((IPEndPoint)proxy.LocalEndpoint).Port;
@@ -162,6 +163,14 @@ namespace NiconicoServer
         public void Dispose()
         {
             proxy.Stop();
+            commentServer.Stop();
+            lock (gate)
+            {
+                foreach (var connection in commentConnections)
+                {
+                    connection.Stream.Dispose();
+                }
+            }
         }
 
         /// <summary>受けた HTTP リクエスト</summary>

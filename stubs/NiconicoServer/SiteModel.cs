@@ -47,3 +47,43 @@ namespace NiconicoServer
         public bool Lock { get; set; }
     }
 }
+
+namespace NiconicoServer
+{
+    /// <summary>コミュニティ</summary>
+    public sealed class Community
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public int Level { get; set; }
+        public List<string> MemberIds { get; } = new List<string>();
+    }
+
+    /// <summary>生放送。スレッド番号は放送IDの番号から決まる</summary>
+    public sealed class Live
+    {
+        public string Id { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; } = "";
+        public string CommunityId { get; set; }
+        public string OwnerId { get; set; }
+        public DateTimeOffset OpenTime { get; set; }
+        public DateTimeOffset StartTime { get; set; }
+        public DateTimeOffset EndTime { get; set; }
+        public bool OnAir { get; set; }
+        public bool Ended { get; set; }
+        public List<Chat> Chats { get; } = new List<Chat>();
+        public string Thread => (1000000000L + long.Parse(Id.Substring(2))).ToString();
+    }
+
+    /// <summary>コメント。コメント番号はスレッド内の順番(1から)</summary>
+    public sealed class Chat
+    {
+        public DateTimeOffset Date { get; set; }
+        public string Mail { get; set; } = "";
+        public string UserId { get; set; }
+        public int Premium { get; set; }
+        public int Vpos { get; set; }
+        public string Body { get; set; }
+    }
+}

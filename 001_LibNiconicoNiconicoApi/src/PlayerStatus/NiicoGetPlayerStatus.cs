@@ -152,7 +152,7 @@ namespace LibNiconico.NiconicoApi.PlayerStatus
               {
                   Id = item.GetElementAsString("id"),
                   Title = item.GetElementAsString("title"),
-                  Description = item.GetElementAsString("Description"),
+                  Description = item.GetElementAsString("description"),
                   ProviderType = item.GetElementAsString("provider_type"),
                   DefaultCommunity = item.GetElementAsString("default_community"),
                   IsOwner = item.GetElementAsBool("is_owner"),
