@@ -54,6 +54,7 @@ namespace NiconicoServer
 
             AddVideoRoutes();
             AddLiveRoutes();
+            AddBroadcastRoutes();
 
             proxy = Listen(client => HandleHttpAsync(client));
             ProxyPort = ((IPEndPoint)proxy.LocalEndpoint).Port;
@@ -209,7 +210,34 @@ namespace NiconicoServer
 
             public Dictionary<string, string> QueryValues => ParseForm(Query);
 
-            public Dictionary<string, string> Form => ParseForm(Encoding.UTF8.GetString(Body));
+            /// <summary>本文のフォーム。multipart/form-data なら各パートの名前と値(同じ名前は後が勝つ)</summary>
+            public Dictionary<string, string> Form
+            {
+                get
+                {
+                    var text = Encoding.UTF8.GetString(Body);
+                    var type = Header("Content-Type") ?? "";
+                    if (!type.StartsWith("multipart/form-data"))
+                    {
+                        return ParseForm(text);
+                    }
+                    var form = new Dictionary<string, string>();
+                    var boundary = "--" + type.Substring(type.IndexOf("boundary=") + "boundary=".Length);
+                    foreach (var part in text.Split(new[] { boundary }, StringSplitOptions.None))
+                    {
+                        var split = part.IndexOf("\r\n\r\n");
+                        var name = part.IndexOf("name=\"");
+                        if (split < 0 || name < 0)
+                        {
+                            continue;
+                        }
+                        name += "name=\"".Length;
+                        var value = part.Substring(split + 4);
+                        form[part.Substring(name, part.IndexOf('"', name) - name)] = value.EndsWith("\r\n") ? value.Substring(0, value.Length - 2) : value;
+                    }
+                    return form;
+                }
+            }
 
             public static async Task<Request> ReadAsync(Stream stream, string host)
             {
