@@ -85,7 +85,7 @@ namespace LibNiconico.NiconicoApi
             // Only the alert status call needs the ticket; it throws here before any request is
             // sent when no login has succeeded.
             if (!auth.IsSetAuth)
-                throw NicoApiException.CreateLoggedException();
+                throw NicoApiException.CreateNotLoginException();
 
             NicoAlertStatusResponse resp = await GetAlertStatusAsync(new NicoAlertStatusQueryInfo(auth.Ticket)).ConfigureAwait(false);
             return resp;

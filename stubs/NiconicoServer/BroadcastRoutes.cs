@@ -122,6 +122,7 @@ namespace NiconicoServer
             {
                 case "exclude":
                     live.OnAir = true;
+                    NotifyStarted(live);
                     break;
                 case "end_now":
                     live.OnAir = false;

@@ -55,6 +55,7 @@ namespace NiconicoServer
             AddVideoRoutes();
             AddLiveRoutes();
             AddBroadcastRoutes();
+            AddAlertRoutes();
 
             proxy = Listen(client => HandleHttpAsync(client));
             ProxyPort = ((IPEndPoint)proxy.LocalEndpoint).Port;
@@ -165,9 +166,10 @@ namespace NiconicoServer
         {
             proxy.Stop();
             commentServer.Stop();
+            alertServer.Stop();
             lock (gate)
             {
-                foreach (var connection in commentConnections)
+                foreach (var connection in commentConnections.Concat(alertConnections))
                 {
                     connection.Stream.Dispose();
                 }

@@ -22,7 +22,7 @@ namespace NiconicoServer
             routes["POST www.nicovideo.jp/api/mylist/add"] = MylistAdd;
         }
 
-        private Account SignedIn(string mail, string password)
+        private Account FindAccount(string mail, string password)
         {
             return Accounts.FirstOrDefault(a => a.Mail == mail && a.Password == password);
         }
@@ -30,7 +30,11 @@ namespace NiconicoServer
         private Response SignIn(Request request)
         {
             var form = request.Form;
-            var account = SignedIn(form.GetValueOrDefault("mail"), form.GetValueOrDefault("password"));
+            var account = FindAccount(form.GetValueOrDefault("mail"), form.GetValueOrDefault("password"));
+            if (request.QueryValues.GetValueOrDefault("site") == "nicolive_antenna")
+            {
+                return AlertSignIn(account);
+            }
             var response = new Response("text/html", "<html><body>" + (account == null ? "login failed" : "logged in") + "</body></html>");
             if (account != null)
             {
