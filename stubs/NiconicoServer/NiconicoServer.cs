@@ -20,7 +20,8 @@ namespace NiconicoServer
     /// </summary>
     public sealed partial class NiconicoServer : IDisposable
     {
-        private readonly object gate = new object();
+        /// <summary>状態を守るロック。呼び出し側も動作中に一覧を変えるときはサーバー自身を lock する</summary>
+        private object gate => this;
         private readonly TcpListener proxy;
         private readonly Dictionary<string, Func<Request, Response>> routes = new Dictionary<string, Func<Request, Response>>();
         private readonly Dictionary<string, Account> sessions = new Dictionary<string, Account>();

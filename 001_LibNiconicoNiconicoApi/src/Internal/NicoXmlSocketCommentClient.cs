@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -29,8 +28,6 @@ namespace LibNiconico.NiconicoApi.Internal
 
         protected NiconicoAuth Auth { get; private set; }
 
-        protected NiconicoApiInfoGetCreateInfo CreateInfo { get; private set; }
-
         /// <summary>
         /// イベントを起こす同期コンテキスト
         /// </summary>
@@ -41,7 +38,6 @@ namespace LibNiconico.NiconicoApi.Internal
         protected NicoXmlSocketCommentClient(NiconicoAuth auth, NiconicoApiInfoGetCreateInfo createInfo, SynchronizationContext context)
         {
             this.Auth = auth;
-            this.CreateInfo = createInfo;
             this.SynchronizationContext = context;
         }
 
@@ -71,7 +67,7 @@ namespace LibNiconico.NiconicoApi.Internal
             thread.SetAttributeValue("res_from", extendInfo.ResFrom);
             await xmlSocket.SendAsync(thread).ConfigureAwait(false);
 
-            var task = Task.Run(() => readLoopAsync(stream));
+            _ = Task.Run(() => readLoopAsync(stream));
         }
 
         private async Task readLoopAsync(Stream stream)
