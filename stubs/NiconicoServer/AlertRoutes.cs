@@ -93,13 +93,7 @@ namespace NiconicoServer
             if (message.Name == "thread")
             {
                 connection.Thread = AlertThread;
-                connection.Send(new XElement("thread",
-                    new XAttribute("resultcode", 0),
-                    new XAttribute("thread", AlertThread),
-                    new XAttribute("last_res", alertCount),
-                    new XAttribute("ticket", connection.Ticket),
-                    new XAttribute("revision", 1),
-                    new XAttribute("server_time", UnixTime(DateTimeOffset.Now))));
+                connection.Send(ThreadElement(connection, alertCount));
             }
         }
 

@@ -203,13 +203,7 @@ namespace NiconicoServer
                 {
                     chats = chats.Take(0);
                 }
-                connection.Send(new XElement("thread",
-                    new XAttribute("resultcode", 0),
-                    new XAttribute("thread", thread),
-                    new XAttribute("last_res", live.Chats.Count),
-                    new XAttribute("ticket", connection.Ticket),
-                    new XAttribute("revision", 1),
-                    new XAttribute("server_time", UnixTime(DateTimeOffset.Now))));
+                connection.Send(ThreadElement(connection, live.Chats.Count));
                 foreach (var c in chats.Reverse().Take(Math.Max(count, 0)).Reverse())
                 {
                     connection.Send(ChatElement(live, c.chat, c.no));
@@ -224,6 +218,18 @@ namespace NiconicoServer
                     AddChat(live, new Chat { Date = DateTimeOffset.Now, Mail = (string)message.Attribute("mail") ?? "", UserId = (string)message.Attribute("user_id"), Premium = (int?)message.Attribute("premium") ?? 0, Body = message.Value }, connection);
                 }
             }
+        }
+
+        /// <summary>スレッドへの参加要求への答え</summary>
+        private static XElement ThreadElement(XmlSocketConnection connection, int lastRes)
+        {
+            return new XElement("thread",
+                new XAttribute("resultcode", 0),
+                new XAttribute("thread", connection.Thread),
+                new XAttribute("last_res", lastRes),
+                new XAttribute("ticket", connection.Ticket),
+                new XAttribute("revision", 1),
+                new XAttribute("server_time", UnixTime(DateTimeOffset.Now)));
         }
 
         /// <summary>
