@@ -110,9 +110,15 @@ namespace BackEnd.Tests
             await file.RenameAsync("c.txt");
             Assert.Equal(Path.Combine(root.Path, "c.txt"), file.Path);
             Assert.Equal("c.txt", file.Name);
+            await file.RenameAsync("c.txt", CommonNameCollisionOption.ReplaceExisting);
+            Assert.Equal("hello", await ReadAsync(file));
 
             await file.DeleteAsync();
             Assert.Equal(new[] { "b.txt" }, (await root.GetFilesAsync()).Select(f => f.Name));
+
+            var hidden = await root.CreateFileAsync(".hidden.txt");
+            File.SetAttributes(hidden.Path, FileAttributes.ReadOnly);
+            Assert.Equal(CommonFileAttributes.ReadOnly, hidden.Attributes);
         }
 
         [Fact]

@@ -8,8 +8,8 @@ namespace WindowsCommonStorage
     {
         internal static System.IO.FileAttributes Exchange(CommonFileAttributes attributes)
         {
-            // The switch matches whole values only. A combined value such as ReadOnly | Archive
-            // hits no case and becomes Normal, so round trips lose every flag combination.
+            // The switch matches single values; a combined value such as ReadOnly | Archive keeps
+            // its flags through the default case, since both enums share their bits.
             switch (attributes)
             {
                 case CommonFileAttributes.Normal:
@@ -22,15 +22,14 @@ namespace WindowsCommonStorage
                     return System.IO.FileAttributes.Archive;
                 case CommonFileAttributes.Temporary:
                     return System.IO.FileAttributes.Temporary;
-                // Any unlisted value also falls back to Normal instead of throwing.
                 default:
-                    return System.IO.FileAttributes.Normal;
+                    return (System.IO.FileAttributes)attributes;
             }
         }
         internal static CommonFileAttributes Exchange(System.IO.FileAttributes attributes)
         {
-            // Real files usually report combined flags, for example Archive | ReadOnly. Those
-            // match no case and map to Normal.
+            // Real files usually report combined flags, for example Archive | ReadOnly. Those keep
+            // each flag the enum has; a value with none of them maps to Normal.
             switch (attributes)
             {
                 case System.IO.FileAttributes.Normal:
@@ -44,7 +43,7 @@ namespace WindowsCommonStorage
                 case System.IO.FileAttributes.Temporary:
                     return CommonFileAttributes.Temporary;
                 default:
-                    return CommonFileAttributes.Normal;
+                    return (CommonFileAttributes)(attributes & (System.IO.FileAttributes.ReadOnly | System.IO.FileAttributes.Directory | System.IO.FileAttributes.Archive | System.IO.FileAttributes.Temporary));
             }
         }
     }

@@ -147,7 +147,10 @@ namespace WindowsCommonStorage
         {
             // Parent is null for a root directory, so renaming a drive root throws here.
             string path = System.IO.Path.Combine(EnvironmentFolder.Parent.FullName, desiredName);
-            if(Directory.Exists(path))
+            // Where the file system ignores letter case, a name that differs only in case is this
+            // folder itself and no collision.
+            bool self = string.Equals(path, System.IO.Path.TrimEndingDirectorySeparator(EnvironmentFolder.FullName), OperatingSystem.IsLinux() ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
+            if(Directory.Exists(path) && !self)
             {
                 // OpenIfExists has no case, so it falls through to MoveTo against an existing
                 // folder, which throws.
