@@ -54,8 +54,8 @@ namespace WindowsCommonStorage
             // The candidate path is the current folder plus the desired name; the collision check
             // below runs against this exact path before any move.
             string uniqueName = System.IO.Path.Combine(EnvironmentFile.Directory.FullName, desiredName);
-            // Where the file system ignores letter case, a name that differs only in case is this
-            // file itself and no collision.
+            // The file's own name, or where the file system ignores letter case a name that differs
+            // only in case, is this file itself and no collision.
             bool self = string.Equals(uniqueName, EnvironmentFile.FullName, OperatingSystem.IsLinux() ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
 
             if (System.IO.File.Exists(uniqueName) && !self)

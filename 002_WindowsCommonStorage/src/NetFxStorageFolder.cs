@@ -147,8 +147,8 @@ namespace WindowsCommonStorage
         {
             // Parent is null for a root directory, so renaming a drive root throws here.
             string path = System.IO.Path.Combine(EnvironmentFolder.Parent.FullName, desiredName);
-            // Where the file system ignores letter case, a name that differs only in case is this
-            // folder itself and no collision.
+            // The folder's own name, or where the file system ignores letter case a name that differs
+            // only in case, is this folder itself and no collision.
             bool self = string.Equals(path, System.IO.Path.TrimEndingDirectorySeparator(EnvironmentFolder.FullName), OperatingSystem.IsLinux() ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
             if(Directory.Exists(path) && !self)
             {
