@@ -178,6 +178,13 @@ namespace BackEnd.Tests
 
                 Assert.Equal(1, beat.WatchCount);
                 Assert.Equal(5, beat.CommentCount);
+
+                // Started again once the stopped loop has ended, it polls again.
+                await Task.Delay(500);
+                received = new TaskCompletionSource<NicoHeartBeat>(TaskCreationOptions.RunContinuationsAsynchronously);
+                heartBeat.Start();
+                Assert.Equal(1, (await Within(received)).WatchCount);
+                heartBeat.Stop();
             }
         }
 

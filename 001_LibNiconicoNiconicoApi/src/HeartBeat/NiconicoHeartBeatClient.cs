@@ -106,11 +106,10 @@ namespace LibNiconico.NiconicoApi.HeartBeat
         /// 
         public void Start()
         {
-            // Only the first Start launches a loop; after Stop the task stays set, so Start cannot
-            // restart it.
-            if (receiveLoop == null)
+            // A loop still waiting after Stop goes on; one that has ended is started again.
+            this.Enable = true;
+            if (receiveLoop == null || receiveLoop.IsCompleted)
             {
-                this.Enable = true;
                 receiveLoop = receiveTask();
             }
         }
@@ -143,17 +142,16 @@ namespace LibNiconico.NiconicoApi.HeartBeat
                         var data = await api.GetAsync(new NicoGetHeartBeatQueryInfo(id)).ConfigureAwait(false);
                         onReceived(NicoHeartBeatResponse.Parse(data.Content));
                     }
-                    // The delay is skipped when a request fails, so errors retry at once.
-                    await Task.Delay(ReceiveTimeSpan).ConfigureAwait(false);
+                    errorCount = 0;
                 }
                 catch (Exception)
                 {
-                    // Polling stops on the fifth consecutive-or-not failure; errorCount is never
-                    // reset by a success.
+                    // Polling stops on the fifth failure in a row; a success resets errorCount.
                     if (errorCount > 3) this.Enable = false;
                     errorCount++;
-                    continue;
                 }
+                // Failed requests wait the same interval before they are retried.
+                await Task.Delay(ReceiveTimeSpan).ConfigureAwait(false);
             }
         }
 
@@ -183,10 +181,8 @@ namespace LibNiconico.NiconicoApi.HeartBeat
         /// 
         private void receivedAction(NicoHeartBeatResponse response)
         {
-            if (receivedHandler != null)
-            {
-                receivedHandler.Invoke(new NicoHaertBeatReceivedEventArgs(response));
-            }
+            // The handler is read once, so a Dispose on another thread between check and call is safe.
+            receivedHandler?.Invoke(new NicoHaertBeatReceivedEventArgs(response));
         }
 
         /// 
