@@ -71,11 +71,10 @@ namespace LibNiconico.NiconicoApi.Utils
         }
         internal void SetCookie(CookieCollection cookieCollection)
         {
-            // Every cookie overwrites UserSession, so the last one in the collection wins, even
-            // when it is not user_session, and IsSetAuth then reads false.
+            // Only the user_session cookie is kept; the other cookies in the collection are skipped.
             foreach (Cookie cookie in cookieCollection)
             {
-                SetCookie(cookie);
+                if (IsEnableUserSession(cookie)) SetCookie(cookie);
             }
         }
         internal void SetCookie(Cookie cookie)
