@@ -13,7 +13,7 @@ namespace NiconicoServer
             routes["GET live.nicovideo.jp/editstream"] = EditStreamPage;
             routes["POST live.nicovideo.jp/editstream"] = EditStream;
             routes["GET live.nicovideo.jp/watch/"] = WatchPage;
-            routes["GET live.nicovideo.jp/api/waitinfo/"] = WaitInfo;
+            routes["GET live.nicovideo.jp/api/getwaitinfo"] = WaitInfo;
             routes["GET live.nicovideo.jp/api/configurestream/"] = ConfigureStream;
         }
 
@@ -57,7 +57,8 @@ namespace NiconicoServer
             if (!form.ContainsKey("confirm"))
             {
                 return Html(new XElement("form", new XAttribute("id", "esf"), new XAttribute("method", "post"),
-                    form.Where(field => field.Key != "submit_ok").Select(field => new XElement("input", new XAttribute("type", "hidden"), new XAttribute("name", field.Key), new XAttribute("value", field.Value))),
+                    // 空の値の欄は value 属性なしで書く
+                    form.Where(field => field.Key != "submit_ok").Select(field => new XElement("input", new XAttribute("type", "hidden"), new XAttribute("name", field.Key), field.Value == "" ? null : new XAttribute("value", field.Value))),
                     new XElement("input", new XAttribute("type", "hidden"), new XAttribute("name", "confirm"), new XAttribute("value", NewKey("ulck_"))),
                     new XElement("input", new XAttribute("type", "submit"), new XAttribute("name", "submit_back"), new XAttribute("value", "戻る"))));
             }
@@ -93,7 +94,7 @@ namespace NiconicoServer
 
         private Response WaitInfo(Request request)
         {
-            var live = FindLive(request.Tail);
+            var live = FindLive(request.QueryValues.GetValueOrDefault("v"));
             if (live == null)
             {
                 return Xml(Fail("getwaitinfo", "notfound"));

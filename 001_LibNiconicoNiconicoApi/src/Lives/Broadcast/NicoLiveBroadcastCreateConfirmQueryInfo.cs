@@ -67,9 +67,8 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
                         });
                         var body = inputNode.Select(input =>
                         {
-                            // An input that has a name but no value attribute makes
-                            // Attribute("value") null and throws here.
-                            return new KeyValuePair<string, string>(input.Attribute("name").Value, input.Attribute("value").Value);
+                            // An input that has a name but no value attribute is sent with an empty value.
+                            return new KeyValuePair<string, string>(input.Attribute("name").Value, (string)input.Attribute("value") ?? "");
                         });
                         returnValue.FormData.AddRange(body);
                         return returnValue;

@@ -14,16 +14,16 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
             LiveId = liveId;
         }
         /// <summary>
-        /// Plain GET with no query string; the lv id goes in the path.
+        /// GET api/getwaitinfo; the lv id goes in the v parameter.
         /// </summary>
         internal override string AsPath()
         {
-            return "api/waitinfo/" + LiveId;
+            return "api/getwaitinfo";
         }
 
         internal override string AsQuery()
         {
-            return "";
+            return "v=" + LiveId;
         }
     }
 }
