@@ -76,6 +76,7 @@ namespace BackEnd.Tests
         public async Task PlayerStatus()
         {
             var owner = site.NewAccount(premium: true);
+            owner.Sex = 1;
             var live = site.NewLive(owner);
             var api = await site.SignInAsync(owner);
 
@@ -94,6 +95,7 @@ namespace BackEnd.Tests
             Assert.Equal(owner.Nickname, status.User.NickName);
             Assert.True(status.User.IsPremium);
             Assert.True(status.User.IsJoin);
+            Assert.Equal(1, status.User.UserSex);
             Assert.Equal("127.0.0.1", status.Ms.Addr);
             Assert.Equal(site.Server.CommentPort, status.Ms.Port);
             Assert.Equal(live.Thread, status.Ms.Thread.ToString());

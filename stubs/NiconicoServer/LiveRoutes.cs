@@ -83,6 +83,7 @@ namespace NiconicoServer
                     new XElement("user_id", account.UserId),
                     new XElement("nickname", account.Nickname),
                     new XElement("is_premium", account.IsPremium ? 1 : 0),
+                    new XElement("userSex", account.Sex),
                     new XElement("userDomain", "jp"),
                     new XElement("userLanguage", "ja-jp"),
                     new XElement("room_label", live.CommunityId),

@@ -12,6 +12,7 @@ namespace NiconicoServer
         public string UserId { get; set; }
         public string Nickname { get; set; }
         public bool IsPremium { get; set; }
+        public int Sex { get; set; }
         public List<Mylist> Mylists { get; } = new List<Mylist>();
     }
 

@@ -248,16 +248,14 @@ namespace LibNiconico.NiconicoApi.PlayerStatus
                         }
 
                         /// <summary>
-                        /// Unlike the sibling parsers, this returns null instead of a default
-                        /// object, both for a null element and when no twitter_info child is found,
-                        /// so User.TwitterInfo can be null after parsing even though the
-                        /// constructor sets it to an empty instance.
+                        /// Like the sibling parsers, this returns a default object both for a null
+                        /// element and when no twitter_info child is found.
                         /// </summary>
                         internal static TwitterInfo Parse(XElement element)
                         {
                             if (element == null)
                             {
-                                return null;
+                                return new TwitterInfo();
                             }
 
                             return element.Parse("twitter_info", (item) => new TwitterInfo
@@ -269,7 +267,7 @@ namespace LibNiconico.NiconicoApi.PlayerStatus
                                 ProfileImageUrl = item.GetElementAsUri("profile_image_url"),
                                 AfterAuth = item.GetElementAsBool("after_auth"),
                                 TweetToken = item.GetElementAsString("tweet_token"),
-                            });
+                            }) ?? new TwitterInfo();
                         }
                     }
                 }
@@ -296,7 +294,7 @@ namespace LibNiconico.NiconicoApi.PlayerStatus
                         NickName = item.GetElementAsString("nickname"),
                         IsPremium = item.GetElementAsBool("is_premium"),
                         UserAge = item.GetElementAsInt("userAge"),
-                        UserSex = item.GetAttributeAsInt("userSex"),
+                        UserSex = item.GetElementAsInt("userSex"),
                         UserDomain = item.GetElementAsString("userDomain"),
                         UserPrefecture = item.GetElementAsInt("userPrefecture"),
                         UserLanguage = item.GetElementAsString("userLanguage"),
@@ -322,8 +320,7 @@ namespace LibNiconico.NiconicoApi.PlayerStatus
                     IsJoin = false;
                     RoomLabel = "";
                     RoomSeetNo = 0;
-                    // Only this default path guarantees a non-null TwitterInfo; the parsed path
-                    // can leave it null.
+                    // The parsed path gives a default TwitterInfo as well.
                     TwitterInfo = new InternalClasses.TwitterInfo();
                 }
             }

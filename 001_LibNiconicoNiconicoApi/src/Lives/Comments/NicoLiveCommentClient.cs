@@ -422,8 +422,15 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                     // already exceed 3.
                     if (i > 3) 
                     {
-                        onClose(new NicoLiveCommentClientCloseEventArgs(this, ex, ex.Message));
-                        this.Close();
+                        // Close runs even when onClose throws for want of a Closed handler.
+                        try
+                        {
+                            onClose(new NicoLiveCommentClientCloseEventArgs(this, ex, ex.Message));
+                        }
+                        finally
+                        {
+                            this.Close();
+                        }
                     }
                     i++;
                 }
@@ -486,7 +493,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
 
         private void updateTime(DateTime dateTime)
         {
-            submitChatInfo.LastReceiveLocalTime = dateTime;
+            // Past comments from history or wayback never move the time backward.
+            if (dateTime > submitChatInfo.LastReceiveLocalTime) submitChatInfo.LastReceiveLocalTime = dateTime;
         }
 
         /// <summary>

@@ -26,8 +26,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
         public bool IsPremium { get; internal set; }
 
         /// <summary>
-        /// The private constructor forces callers through Create; History stays null unless set
-        /// afterwards.
+        /// The private constructor forces callers through Create; History stays null unless Create
+        /// is given one or it is set afterwards.
         /// </summary>
         private NicoLiveCommentConnectionInfo() {
             IsOwner = false;
@@ -54,7 +54,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 Locale = playerStatus.User.UserDomain,
                 Langage = playerStatus.User.UserLanguage,
                 LiveId = playerStatus.Stream.Id,
-                IsPremium = playerStatus.User.IsPremium
+                IsPremium = playerStatus.User.IsPremium,
+                History = history
             };
             return result;
         }
