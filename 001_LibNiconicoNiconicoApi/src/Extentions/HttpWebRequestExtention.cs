@@ -31,9 +31,9 @@ namespace LibNiconico.NiconicoApi.Extentions
             }
             catch (Exception ex)
             {
-                // The awaited failure may arrive wrapped, so only the inner exception is checked
-                // for a WebException.
-                var res = ex.InnerException as WebException;
+                // The awaited failure may arrive as the WebException itself or wrapped in another
+                // exception, so both are checked.
+                var res = ex as WebException ?? ex.InnerException as WebException;
                 if (res != null)
                 {
                     if (res.Status == WebExceptionStatus.ProtocolError)

@@ -78,7 +78,7 @@ namespace LibNiconico.NiconicoApi.Mylist
 				if (inlinedScripts.Count() > 0)
 				{
 					var capturedMatches = inlinedScripts
-						.Where(element => element.Value != null)
+						.Where(element => element.FirstNode != null)
 						.Select(element =>
 							nicoApiTokenRegex.Match(element.FirstNode.ToString()))
 						.Where(match => match.Success)

@@ -51,6 +51,10 @@ namespace LibNiconico.NiconicoApi.Internal.Http
                 // All requests share one container, so cookies the server sets on one response are
                 // sent on later requests to matching URLs.
                 req.CookieContainer = CookieContainer;
+                foreach (var header in Headers)
+                {
+                    req.Headers.Add(header.Key, header.Value);
+                }
                 return (HttpWebResponse)await func(req).ConfigureAwait(false);
             }
             catch (Exception ex)
@@ -94,8 +98,8 @@ namespace LibNiconico.NiconicoApi.Internal.Http
         /// <param name="value"></param>
         public void AddHeader(string name, string value)
         {
-            // Entries are only stored here; the request path shown never copies them onto an
-            // HttpWebRequest. Duplicate names are kept as separate entries.
+            // Entries are stored here and copied onto each request. Duplicate names are kept as
+            // separate entries.
             Headers.Add(new KeyValuePair<string, string>(name, value));
         }
 
@@ -153,9 +157,10 @@ namespace LibNiconico.NiconicoApi.Internal.Http
         /// <returns></returns>
         public async Task PostAsync(Uri uri, NicoPostAble content)
         {
-            // The response is awaited but its body is never read, and the response is not
-            // disposed.
-            await postAsync(uri, content).ConfigureAwait(false);
+            // The body is not read; the response is disposed to release its connection.
+            using (await postAsync(uri, content).ConfigureAwait(false))
+            {
+            }
         }
 
         public async Task<NiconicoHttpResponse<string>> GetStringAsync(Uri uri)
@@ -331,7 +336,7 @@ namespace LibNiconico.NiconicoApi.Internal.Http
             {
                 throw new System.ArgumentNullException();
             }
-            return applicationName + "(LibNiconico/NiconicoApiHelper(1.0.0.0)";
+            return applicationName + "(LibNiconico/NiconicoApiHelper(1.0.0.0))";
         }
 
         #endregion

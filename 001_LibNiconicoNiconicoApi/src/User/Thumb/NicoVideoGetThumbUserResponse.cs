@@ -32,11 +32,11 @@ namespace LibNiconico.NiconicoApi.User.Thumb
                 }
 
 
-                // Takes the text of the first child element of the link, so a link holding only
-                // text passes the FirstNode check but makes First() throw.
+                // Takes the text of the first child element of the link, or the link's own text
+                // when it holds only text.
                 var last_res_body_inner = from element in nicovideo_user_response.Descendants("p")
                                           where element.Attribute("class") != null && element.Element("a") != null && element.Element("a").FirstNode != null
-                                          select element.Element("a").Elements().First().Value;
+                                          select (element.Element("a").Elements().FirstOrDefault() ?? element.Element("a")).Value;
                 if (last_res_body_inner.Count() > 0)
                 {
                     this.UserName = last_res_body_inner.First();

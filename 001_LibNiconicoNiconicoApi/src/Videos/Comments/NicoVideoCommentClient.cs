@@ -70,8 +70,8 @@ namespace LibNiconico.NiconicoApi.Videos.Comments
         }
         public async Task ConnectAsync(NicoVideoCommentConnectionExtendInfo connectExtendInfo)
         {
-            // A second connect while Connected is true is rejected. Nothing shown ever sets
-            // Connected to true, so this check never trips in the code here.
+            // A second connect while Connected is true is rejected; a successful connect sets
+            // Connected to true.
             if (Connected)
             {
                 throw new NicoApiException("すでに接続されています");
@@ -92,6 +92,7 @@ namespace LibNiconico.NiconicoApi.Videos.Comments
                 };
 
                 await getReceiveRequest(messageInfo).ConfigureAwait(false);
+                Connected = true;
             }
             catch (Exception e)
             {

@@ -37,7 +37,7 @@ namespace LibNiconico.NiconicoApi.Videos.Comments
 		/// <summary>
 		/// 規定の初期値でインスタンスを初期化します。
 		/// </summary>
-		private NicoVideoCommentConnectionInfo()
+		public NicoVideoCommentConnectionInfo()
 		{
 			// Ms starts as null, while Thread and UserId start as empty strings. Callers must
 			// null-check Ms but can compare the strings directly.

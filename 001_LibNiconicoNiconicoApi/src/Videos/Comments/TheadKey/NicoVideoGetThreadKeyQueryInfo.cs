@@ -11,12 +11,12 @@ namespace LibNiconico.NiconicoApi.Videos.Comments.TheadKey
 		/// <summary>
 		/// 動画サーバ から通知されたスレッドIDを取得または設定します。
 		/// </summary>
-		private string Thread { get; set; }
+		public string Thread { get; set; }
 
 		/// <summary>
 		/// 動画サーバ から通知された言語IDを取得または設定します。
 		/// </summary>
-		private string LanguageId { get; set; }
+		public string LanguageId { get; set; }
 
 		internal override string AsPath()
 		{
