@@ -414,12 +414,12 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                     {
                         await sendKeepAlive().ConfigureAwait(false);
                     }
+                    i = 0;
                 }
                 catch (Exception ex) 
                 {
-                    // The failure counter is never reset, so failures add up over the whole life
-                    // of the loop. Close is raised from the fifth failure onward, because i must
-                    // already exceed 3.
+                    // A success resets the failure counter. Close is raised from the fifth failure
+                    // in a row onward, because i must already exceed 3.
                     if (i > 3) 
                     {
                         // Close runs even when onClose throws for want of a Closed handler.
