@@ -43,9 +43,9 @@ namespace WindowsCommonStorage
                 var signature = "WINDOWSCOMMONSTORAGE_KEY";
                 var builder = new StringBuilder();
 
-                // The pattern always matches, so the string.Empty branch is never taken; an
-                // assembly without a GuidAttribute hashes with "_DEFAULT_KEY".
-                var serialKey = ((GuidAttribute)Attribute.GetCustomAttribute(assembly, typeof(GuidAttribute))) is var attribute ? attribute == null ? "_DEFAULT_KEY" : attribute.Value : string.Empty;
+                // An assembly without a GuidAttribute hashes with "_DEFAULT_KEY".
+                var attribute = (GuidAttribute)Attribute.GetCustomAttribute(assembly, typeof(GuidAttribute));
+                var serialKey = attribute == null ? "_DEFAULT_KEY" : attribute.Value;
                 var source = signature + "_" + serialKey;
 
                 foreach (var result in sha1Managed.ComputeHash(Encoding.UTF8.GetBytes(source)))
@@ -55,14 +55,14 @@ namespace WindowsCommonStorage
                     builder.AppendFormat("{0:X2}", result);
                 }
 
-                var separator = "WindowsStorageData";
+                var storageFolderName = "WindowsStorageData";
                 // The assembly name is prefixed so the folder stays readable; the hash alone
                 // depends only on the GUID.
-                var hash = assembly.GetName().Name + "_" + builder.ToString();
+                var appFolderName = assembly.GetName().Name + "_" + builder.ToString();
 
-                var romingPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), separator, hash);
-                var localPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), separator, hash);
-                var tempPath = Path.Combine(Path.GetTempPath(), separator, hash);
+                var romingPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), storageFolderName, appFolderName);
+                var localPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), storageFolderName, appFolderName);
+                var tempPath = Path.Combine(Path.GetTempPath(), storageFolderName, appFolderName);
 
                 // Existing folders are reused, so data survives restarts.
                 var task1 = Task.Factory.StartNew(() => romingFolder = new NetFxStorageFolder() { _folder = Directory.Exists(romingPath) ? new DirectoryInfo(romingPath) : Directory.CreateDirectory(romingPath) });

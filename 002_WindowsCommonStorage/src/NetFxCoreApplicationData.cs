@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Winds = Windows;
 
 namespace WindowsCommonStorage {
     class NetFxCoreApplicationData : CommonAppllicationData {
@@ -8,9 +7,9 @@ namespace WindowsCommonStorage {
         /// Single instance built from the current app's data when the type is first used; the three
         /// folders below are wrapped once and reused.
         /// </summary>
-        internal static readonly NetFxCoreApplicationData _current = new NetFxCoreApplicationData(Winds.Storage.ApplicationData.Current);
+        internal static readonly NetFxCoreApplicationData _current = new NetFxCoreApplicationData(Windows.Storage.ApplicationData.Current);
 
-        Winds.Storage.ApplicationData _appdata;
+        Windows.Storage.ApplicationData _appdata;
         CommonStorageFolder _localFolder;
         CommonStorageFolder _romingFolder;
         CommonStorageFolder _temporaryFolder;
@@ -18,7 +17,7 @@ namespace WindowsCommonStorage {
         /// Wraps each folder once here, so every read of a folder property returns the same wrapper
         /// object.
         /// </summary>
-        internal NetFxCoreApplicationData(Winds.Storage.ApplicationData appData) {
+        internal NetFxCoreApplicationData(Windows.Storage.ApplicationData appData) {
             _appdata = appData;
             _localFolder = new NetFxCoreStorageFolder { _folder = _appdata.LocalFolder };
             _romingFolder = new NetFxCoreStorageFolder { _folder = _appdata.RoamingFolder };

@@ -92,9 +92,7 @@ namespace WindowsCommonStorage
         /// Runtime lookup surface as exceptions from the returned task.
         /// </summary>
         protected internal static async Task<CommonStorageFile> ProtectedGetFileFromPathAsync(string path) {
-            NetFxCoreStorageFile file;
-
-            file = new NetFxCoreStorageFile();
+            var file = new NetFxCoreStorageFile();
             file._file = await Windows.Storage.StorageFile.GetFileFromPathAsync(path);
             return file;
         }

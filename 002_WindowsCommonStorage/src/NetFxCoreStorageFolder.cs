@@ -52,10 +52,9 @@ namespace WindowsCommonStorage
         protected internal override async Task ProtectedRenameAsync(string desiredName,
             CommonNameCollisionOption option)
         {
-            var folder = EnvironmentFolder;
             // The common collision option is converted to the Windows Runtime enum before the
             // native rename is called.
-            await folder.RenameAsync(desiredName,
+            await EnvironmentFolder.RenameAsync(desiredName,
                 CommonNameColltionOptionExchanger.Exchange(option));
         }
         protected internal override async Task<CommonStorageFolder> ProtectedCreateFolderAsync(string desiredName)
@@ -115,16 +114,16 @@ namespace WindowsCommonStorage
             // Each native file is wrapped one to one and in the order returned; an empty folder
             // gives an empty list, not null.
             var nativeFiles = await EnvironmentFolder.GetFilesAsync();
-            var folders = new List<CommonStorageFile>();
+            var files = new List<CommonStorageFile>();
             foreach (var file in nativeFiles)
             {
-                folders.Add(new NetFxCoreStorageFile()
+                files.Add(new NetFxCoreStorageFile()
                 {
                     _file = file,
                 });
             }
 
-            return folders;
+            return files;
 
         }
         protected internal override async Task<CommonStorageFolder> ProtectedGetFolderAsync(string name)

@@ -53,12 +53,12 @@ namespace WindowsCommonStorage
         {
             // The candidate path is the current folder plus the desired name; the collision check
             // below runs against this exact path before any move.
-            string uniqueName = System.IO.Path.Combine(EnvironmentFile.Directory.FullName, desiredName);
+            string path = System.IO.Path.Combine(EnvironmentFile.Directory.FullName, desiredName);
             // The file's own name, or where the file system ignores letter case a name that differs
             // only in case, is this file itself and no collision.
-            bool self = string.Equals(uniqueName, EnvironmentFile.FullName, OperatingSystem.IsLinux() ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
+            bool self = string.Equals(path, EnvironmentFile.FullName, OperatingSystem.IsLinux() ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
 
-            if (System.IO.File.Exists(uniqueName) && !self)
+            if (System.IO.File.Exists(path) && !self)
             {
                 switch (option)
                 {
@@ -68,10 +68,10 @@ namespace WindowsCommonStorage
                     // Only GenerateUniqueName changes the target name; the other options keep the
                     // desired name.
                     case CommonNameCollisionOption.GenerateUniqueName:
-                        uniqueName = FileNameExtentions.GetUniqueName(uniqueName, 1);
+                        path = FileNameExtentions.GetUniqueName(path, 1);
                         break;
                     case CommonNameCollisionOption.ReplaceExisting:
-                        System.IO.File.Delete(uniqueName);
+                        System.IO.File.Delete(path);
                         break;
                 }
             }
@@ -79,14 +79,14 @@ namespace WindowsCommonStorage
             // The move runs in the background only after the collision step, so with
             // ReplaceExisting the old file is already gone and with GenerateUniqueName the
             // adjusted name is used.
-            await Task.Factory.StartNew(() => { EnvironmentFile.MoveTo(uniqueName); }).ConfigureAwait(false);
+            await Task.Factory.StartNew(() => { EnvironmentFile.MoveTo(path); }).ConfigureAwait(false);
         }
 
         protected internal override async Task ProtectedDeleteAsync()
         {
             // Passes the current synchronization context as the state argument to the private
             // overload, which ignores it.
-            await Task.Factory.StartNew(this.ProtectedDeleteAsync, SynchronizationContext.Current).ConfigureAwait(false); ;
+            await Task.Factory.StartNew(this.ProtectedDeleteAsync, SynchronizationContext.Current).ConfigureAwait(false);
         }
 
         private void ProtectedDeleteAsync(object sender)

@@ -20,7 +20,7 @@ namespace WindowsCommonStorage
         {
             // The current SynchronizationContext is passed only as the state argument; the default
             // scheduler still runs the work on the thread pool.
-            return await Task.Factory.StartNew(ck, SynchronizationContext.Current).ConfigureAwait(false);
+            return await Task.Factory.StartNew(GetFiles, SynchronizationContext.Current).ConfigureAwait(false);
         }
 
         protected internal override async Task<CommonStorageFolder> ProtectedGetFolderAsync(string name)
@@ -42,7 +42,7 @@ namespace WindowsCommonStorage
 
         protected internal async override Task<IEnumerable<CommonStorageFolder>> ProtectedGetFoldersAsync()
         {
-            return await Task.Factory.StartNew(cl, SynchronizationContext.Current).ConfigureAwait(false);
+            return await Task.Factory.StartNew(GetFolders, SynchronizationContext.Current).ConfigureAwait(false);
         }
 
         protected internal async override Task<CommonStorageFolder> ProtectedCreateFolderAsync(string desiredName)
@@ -175,7 +175,7 @@ namespace WindowsCommonStorage
 
         protected internal async override Task ProtectedDeleteAsync()
         {
-            await Task.Factory.StartNew(cm, SynchronizationContext.Current).ConfigureAwait(false);
+            await Task.Factory.StartNew(Delete, SynchronizationContext.Current).ConfigureAwait(false);
         }
 
         protected internal override bool ProtectedIsOfType(CommonStorageItemTypes itemType)
@@ -201,7 +201,7 @@ namespace WindowsCommonStorage
             }).ConfigureAwait(false);
         }
 
-        private List<CommonStorageFile> ck(object sender)
+        private List<CommonStorageFile> GetFiles(object sender)
         {
             List<CommonStorageFile> list = new List<CommonStorageFile>();
             foreach (var item in EnvironmentFolder.GetFiles())
@@ -211,7 +211,7 @@ namespace WindowsCommonStorage
             return list;
         }
 
-        private List<CommonStorageFolder> cl(object sender)
+        private List<CommonStorageFolder> GetFolders(object sender)
         {
             List<CommonStorageFolder> list = new List<CommonStorageFolder>();
             foreach (var item in EnvironmentFolder.GetDirectories())
@@ -220,7 +220,7 @@ namespace WindowsCommonStorage
             }
             return list;
         }
-        private void cm(object sender)
+        private void Delete(object sender)
         {
             // Recursive delete, so the folder's files and subfolders go with it.
             EnvironmentFolder.Delete(true);
