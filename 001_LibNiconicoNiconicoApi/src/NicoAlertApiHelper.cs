@@ -46,8 +46,7 @@ namespace LibNiconico.NiconicoApi
         /// <returns>ログイン結果を含んだ非同期タスク</returns>
         public async Task<NicoAlertApiLoginResponse> LoginAsync(string mail,string password)
         {
-            NicoAlertApiLoginResponse resp = await LoginAsync(new NicoAlertApiLoginQueryInfo(mail, password)).ConfigureAwait(false);
-            return resp;
+            return await LoginAsync(new NicoAlertApiLoginQueryInfo(mail, password)).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -87,8 +86,7 @@ namespace LibNiconico.NiconicoApi
             if (!auth.IsSetAuth)
                 throw NicoApiException.CreateNotLoginException();
 
-            NicoAlertStatusResponse resp = await GetAlertStatusAsync(new NicoAlertStatusQueryInfo(auth.Ticket)).ConfigureAwait(false);
-            return resp;
+            return await GetAlertStatusAsync(new NicoAlertStatusQueryInfo(auth.Ticket)).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -97,16 +95,13 @@ namespace LibNiconico.NiconicoApi
         /// <returns>ニコニコ生放送アラートの状態を含んだ非同期タスク</returns>
         internal async Task<NicoAlertStatusResponse> GetAlertStatusAsync(NicoAlertStatusQueryInfo queryInfo)
         {
-            NicoAlertStatusResponse response;
             // Status is sent with POST, carrying the ticket in the query info, while alert info
             // and stream info below use GET.
             using (var requester = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, NiconicoHttpClient.CreateNiconicoAlertApi()))
             {
                 NiconicoHttpResponse<System.Xml.Linq.XDocument> resp = await requester.PostAsync(queryInfo).ConfigureAwait(false);
-                response = NicoAlertStatusResponse.Parse(resp.Content);
-
+                return NicoAlertStatusResponse.Parse(resp.Content);
             }
-            return response;
         }
 
         /// <summary>
@@ -116,8 +111,7 @@ namespace LibNiconico.NiconicoApi
         public async Task<NicoAlertInfoResponse> GetAlertInfoAsync()
         {
             // Needs no ticket, so this works whether or not a login has succeeded.
-            NicoAlertInfoResponse resp = await GetAlertInfoAsync(new NicoAlertInfoQueryInfo()).ConfigureAwait(false);
-            return resp;
+            return await GetAlertInfoAsync(new NicoAlertInfoQueryInfo()).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -125,14 +119,11 @@ namespace LibNiconico.NiconicoApi
         /// </summary>
         internal async Task<NicoAlertInfoResponse> GetAlertInfoAsync(NicoAlertInfoQueryInfo queryInfo)
         {
-            NicoAlertInfoResponse response;
             using (var requester = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, NiconicoHttpClient.CreateNiconicoAlertApi()))
             {
                 NiconicoHttpResponse<System.Xml.Linq.XDocument> resp = await requester.GetAsync(queryInfo).ConfigureAwait(false);
-                response = NicoAlertInfoResponse.Parse(resp.Content);
-
+                return NicoAlertInfoResponse.Parse(resp.Content);
             }
-            return response;
         }
 
         /// <summary>
@@ -142,22 +133,18 @@ namespace LibNiconico.NiconicoApi
         {
             // The id is passed unchecked; an empty or malformed id is left to the server reply and
             // the parser.
-            NicoAlertStreamInfoResponse resp = await GetStreamInfoAsync(new NicoAlertStreamInfoQueryInfo(id)).ConfigureAwait(false);
-            return resp;
+            return await GetStreamInfoAsync(new NicoAlertStreamInfoQueryInfo(id)).ConfigureAwait(false);
         }
         /// <summary>
         /// MyLive Alertから生放送の情報を取得します
         /// </summary>
         internal async Task<NicoAlertStreamInfoResponse> GetStreamInfoAsync(NicoAlertStreamInfoQueryInfo queryInfo)
         {
-            NicoAlertStreamInfoResponse response;
             using (var requester = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, NiconicoHttpClient.CreateNiconicoAlertApi()))
             {
                 NiconicoHttpResponse<System.Xml.Linq.XDocument> resp = await requester.GetAsync(queryInfo).ConfigureAwait(false);
-                response = NicoAlertStreamInfoResponse.Parse(resp.Content);
-
+                return NicoAlertStreamInfoResponse.Parse(resp.Content);
             }
-            return response;
         }
     }
 }

@@ -46,8 +46,7 @@ namespace LibNiconico.NiconicoApi
         /// </summary>
         public async Task<NicoLoginResponse> LoginAsync(string mail, string password)
         {
-            var result = await LoginAsync(new NicoLoginQueryInfo(mail, password)).ConfigureAwait(false);
-            return result;
+            return await LoginAsync(new NicoLoginQueryInfo(mail, password)).ConfigureAwait(false);
         }
 
         internal async Task<NicoLoginResponse> LoginAsync(NicoLoginQueryInfo queryInfo)

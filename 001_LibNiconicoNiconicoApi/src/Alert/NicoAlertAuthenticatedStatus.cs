@@ -45,17 +45,17 @@ namespace LibNiconico.NiconicoApi.Alert
 		/// </summary>
 		internal static new NicoAlertAuthenticatedStatus Parse(XDocument document)
 		{
-			var r = new NicoAlertAuthenticatedStatus();
-			NicoAlertStatus.Parse(r, document);
+			var status = new NicoAlertAuthenticatedStatus();
+			NicoAlertStatus.Parse(status, document);
 
 			var element = document.Element("getalertstatus");
 			if (element != null)
 			{
-				r.UserName = element.GetElementAsString("user_name");
-				r.UserPrefecture = element.GetElementAsString("user_prefecture");
-				r.UserAge = element.GetElementAsInt("user_age");
-				r.UserSex = element.GetElementAsString("user_sex");
-				r.IsPremium = element.GetElementAsBool("is_premium");
+				status.UserName = element.GetElementAsString("user_name");
+				status.UserPrefecture = element.GetElementAsString("user_prefecture");
+				status.UserAge = element.GetElementAsInt("user_age");
+				status.UserSex = element.GetElementAsString("user_sex");
+				status.IsPremium = element.GetElementAsBool("is_premium");
 
 				var communitiesElement = element.Element("communities");
 				if (communitiesElement != null)
@@ -64,11 +64,11 @@ namespace LibNiconico.NiconicoApi.Alert
 					// are kept.
 					foreach (var community in communitiesElement.Elements("community_id"))
 					{
-						r.communities.Add(community.Value);
+						status.communities.Add(community.Value);
 					}
 				}
 			}
-			return r;
+			return status;
 		}
 	}
 }

@@ -23,14 +23,14 @@ namespace LibNiconico.NiconicoApi.Alert
 		/// </summary>
 		internal static NicoAlertMessageServer Parse(XElement element)
 		{
-			var r = new NicoAlertMessageServer();
+			var server = new NicoAlertMessageServer();
 			if (element != null)
 			{
-				r.Addr = element.GetElementAsString("addr");
-				r.Port = element.GetElementAsInt("port");
-				r.Thread = element.GetElementAsString("thread");
+				server.Addr = element.GetElementAsString("addr");
+				server.Port = element.GetElementAsInt("port");
+				server.Thread = element.GetElementAsString("thread");
 			}
-			return r;
+			return server;
 		}
 	}
 }

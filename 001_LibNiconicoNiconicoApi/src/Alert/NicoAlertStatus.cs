@@ -24,9 +24,9 @@ namespace LibNiconico.NiconicoApi.Alert
 		/// </summary>
 		internal static NicoAlertStatus Parse(XDocument document)
 		{
-			var r = new NicoAlertStatus();
-			Parse(r, document);
-			return r;
+			var status = new NicoAlertStatus();
+			Parse(status, document);
+			return status;
 		}
 
 		/// <summary>

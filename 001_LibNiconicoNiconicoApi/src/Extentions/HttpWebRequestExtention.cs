@@ -22,8 +22,7 @@ namespace LibNiconico.NiconicoApi.Extentions
             // back as responses; every other failure becomes a connect-failed exception.
             try
             {
-                WebResponse response = await Task.Factory.FromAsync<WebResponse>(req.BeginGetResponse, req.EndGetResponse, null).ConfigureAwait(false);
-                return (HttpWebResponse)response;
+                return (HttpWebResponse)await Task.Factory.FromAsync<WebResponse>(req.BeginGetResponse, req.EndGetResponse, null).ConfigureAwait(false);
             }
             catch (TaskCanceledException ex)
             {
@@ -33,12 +32,12 @@ namespace LibNiconico.NiconicoApi.Extentions
             {
                 // The awaited failure may arrive as the WebException itself or wrapped in another
                 // exception, so both are checked.
-                var res = ex as WebException ?? ex.InnerException as WebException;
-                if (res != null)
+                var webException = ex as WebException ?? ex.InnerException as WebException;
+                if (webException != null)
                 {
-                    if (res.Status == WebExceptionStatus.ProtocolError)
+                    if (webException.Status == WebExceptionStatus.ProtocolError)
                     {
-                        return (HttpWebResponse)res.Response;
+                        return (HttpWebResponse)webException.Response;
                     }
                 }
                 throw LibNiconico.NiconicoApi.Exceptions.NicoApiException.CreateConnectFailedException(ex);

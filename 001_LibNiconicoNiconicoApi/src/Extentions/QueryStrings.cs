@@ -30,19 +30,19 @@ namespace LibNiconico.NiconicoApi.Extentions
         {
             // Keys and values are both percent-escaped and joined with "&", with no leading "?";
             // an empty dictionary yields "".
-            StringBuilder reg = new StringBuilder();
-            string[] Keys = this.Keys.ToArray();
-            for (int i = 0; i < Keys.Length; i++)
+            StringBuilder builder = new StringBuilder();
+            string[] keys = this.Keys.ToArray();
+            for (int i = 0; i < keys.Length; i++)
             {
-                reg.Append(Uri.EscapeDataString(Keys[i]));
-                reg.Append("=");
-                reg.Append(Uri.EscapeDataString(this[Keys[i]]));
-                if (i < Keys.Length - 1)
+                builder.Append(Uri.EscapeDataString(keys[i]));
+                builder.Append("=");
+                builder.Append(Uri.EscapeDataString(this[keys[i]]));
+                if (i < keys.Length - 1)
                 {
-                    reg.Append("&");
+                    builder.Append("&");
                 }
             }
-            return reg.ToString();
+            return builder.ToString();
         }
 
         /// 
@@ -55,16 +55,16 @@ namespace LibNiconico.NiconicoApi.Extentions
         {
             try
             {
-                var strs = value.Split('&');
+                var pairs = value.Split('&');
                 var ret = new QueryStrings();
-                foreach (var line in strs)
+                foreach (var pair in pairs)
                 {
                     // A pair without "=" is skipped, and anything after a second "=" is dropped; a
                     // repeated key makes Add throw, which surfaces as a NicoApiException.
-                    var lines = line.Split('=');
-                    if (lines.Length != 1)
+                    var keyValue = pair.Split('=');
+                    if (keyValue.Length != 1)
                     {
-                        ret.Add(Uri.UnescapeDataString(lines[0]), Uri.UnescapeDataString(lines[1]));
+                        ret.Add(Uri.UnescapeDataString(keyValue[0]), Uri.UnescapeDataString(keyValue[1]));
                     }
                 }
                 return ret;

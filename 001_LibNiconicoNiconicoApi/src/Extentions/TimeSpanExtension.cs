@@ -10,10 +10,10 @@ namespace LibNiconico.NiconicoApi.Extentions
             // seconds.
             var vals = value.Split(':');
             if (vals.Length != 2) throw new InvalidCastException("適切な位置に区切り文字が存在しません");
-            var sec = int.Parse(vals[0]);
-            var min = sec / 60;
-            var secs = sec % 60;
-            return new TimeSpan(min, secs, int.Parse(vals[1]));
+            var totalMinutes = int.Parse(vals[0]);
+            var hours = totalMinutes / 60;
+            var minutes = totalMinutes % 60;
+            return new TimeSpan(hours, minutes, int.Parse(vals[1]));
         }
     }
 }

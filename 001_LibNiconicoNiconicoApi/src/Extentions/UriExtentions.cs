@@ -40,10 +40,10 @@ namespace LibNiconico.NiconicoApi.Extentions
         {
             // The last path segment is the ID, so "/watch/sm9" gives "sm9"; a trailing slash
             // leaves an empty segment and throws.
-            var sep = uri.AbsolutePath.Split('/');
-            if (sep.Length > 1)
+            var segments = uri.AbsolutePath.Split('/');
+            if (segments.Length > 1)
             {
-                var ret = sep[sep.Length - 1];
+                var ret = segments[segments.Length - 1];
                 if (ret.Length > 0)
                 {
                     return ret;

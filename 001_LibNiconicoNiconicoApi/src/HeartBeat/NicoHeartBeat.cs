@@ -39,13 +39,12 @@ namespace LibNiconico.NiconicoApi.HeartBeat
             // 0 or "".
             var element = document.Element("heartbeat");
             // Time is left unset here; the response wrapper copies it in afterward.
-            var ret = new NicoHeartBeat()
+            return new NicoHeartBeat()
             {
                 WatchCount = element.GetElementAsInt("watchCount"),
                 CommentCount = element.GetElementAsInt("commentCount"),
                 Ticket = element.GetElementAsString("ticket"),
             };
-            return ret;
         }
     }
 }

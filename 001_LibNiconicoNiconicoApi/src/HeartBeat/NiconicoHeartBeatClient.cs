@@ -33,7 +33,7 @@ namespace LibNiconico.NiconicoApi.HeartBeat
                 do
                 {
                     cache = receivedHandler;
-                    comparand = (NiconicoHeartBeatReceivedHandler)Delegate.Combine((Delegate)cache, (Delegate)value);
+                    comparand = (NiconicoHeartBeatReceivedHandler)Delegate.Combine(cache, value);
                 } while (cache != Interlocked.CompareExchange(ref receivedHandler, comparand, cache));
             }
             remove
@@ -43,7 +43,7 @@ namespace LibNiconico.NiconicoApi.HeartBeat
                 do
                 {
                     cache = receivedHandler;
-                    comparand = (NiconicoHeartBeatReceivedHandler)Delegate.Remove((Delegate)cache, (Delegate)value);
+                    comparand = (NiconicoHeartBeatReceivedHandler)Delegate.Remove(cache, value);
                 } while (cache != Interlocked.CompareExchange(ref receivedHandler, comparand, cache));
             }
         }

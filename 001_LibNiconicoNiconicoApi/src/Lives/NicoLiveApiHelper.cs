@@ -111,14 +111,13 @@ namespace LibNiconico.NiconicoApi.Lives
         internal INicoLiveCommentClient CreateCommentClient(NicoPlayerStatus playerStatus, SynchronizationContext synchronizationContext)
         {
             // This client gets a fresh create-info rather than the one this helper was built with.
-            var result = new NicoLiveCommentClient(
+            return new NicoLiveCommentClient(
                 Auth,
                 NicoLiveCommentConnectionInfo.Create(playerStatus, null),
                 new NiconicoApiInfoGetCreateInfo(),
                 synchronizationContext,
                 true
                 );
-            return result;
         }
     }
 }

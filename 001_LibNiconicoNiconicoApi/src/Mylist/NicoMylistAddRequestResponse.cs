@@ -93,7 +93,7 @@ namespace LibNiconico.NiconicoApi.Mylist
 			}
 			catch (Exception e)
 			{
-				_eChancel(e);
+				ignoreException(e);
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace LibNiconico.NiconicoApi.Mylist
 			return new NicoMylistAddRequestResponse(document);
 		}
 
-		private static void _eChancel(Exception e)
+		private static void ignoreException(Exception e)
 		{
 		}
 

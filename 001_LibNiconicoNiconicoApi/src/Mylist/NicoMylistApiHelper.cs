@@ -30,9 +30,8 @@ namespace LibNiconico.NiconicoApi.Mylist
         {
             // First of two steps. This only reads the add page that lists the user's lists;
             // nothing is added yet.
-            var res = await AddMylistRequestAsync(new NicoMylistAddRequestQueryInfo(id))
+            return await AddMylistRequestAsync(new NicoMylistAddRequestQueryInfo(id))
                                 .ConfigureAwait(false);
-            return res;
         }
 
         internal async Task<NicoMylistAddRequestResponse> AddMylistRequestAsync(NicoMylistAddRequestQueryInfo queryInfo)
@@ -57,9 +56,8 @@ namespace LibNiconico.NiconicoApi.Mylist
         {
             // Second step. The list passed in should be one of those read into requestResponse by
             // AddMylistRequestAsync, which is passed along with it.
-            var res = await AddMylistExecuteAsync(new NicoMylistAddExecuteQueryInfo(selectMylistItem, requestResponse))
+            return await AddMylistExecuteAsync(new NicoMylistAddExecuteQueryInfo(selectMylistItem, requestResponse))
                                 .ConfigureAwait(false);
-            return res;
         }
 
         internal async Task<NicoMylistAddExecuteResponse> AddMylistExecuteAsync(NicoMylistAddExecuteQueryInfo queryInfo)

@@ -401,7 +401,7 @@ namespace LibNiconico.NiconicoApi.PlayerStatus
         /// </summary>
         internal static NicoPlayerStatus Parse(XElement element)
         {
-            var item = new NicoPlayerStatus
+            return new NicoPlayerStatus
             {
                 Stream = InternalClasses.Stream.Parse(element),
                 User = InternalClasses.User.Parse(element),
@@ -409,8 +409,6 @@ namespace LibNiconico.NiconicoApi.PlayerStatus
                 Ms = InternalClasses.MessageServer.Parse(element),
                 Twitter = InternalClasses.Twitter.Parse(element),
             };
-
-            return item;
         }
 
 

@@ -15,9 +15,9 @@ namespace LibNiconico.NiconicoApi.Videos
 	/// Each call creates its own connector and disposes it after parsing, so no connector is shared
 	/// between calls.
 	/// </summary>
-	public sealed class NicoVideoApiHelper : LibNiconico.NiconicoApi.Internal.NicoApiHelperBase
+	public sealed class NicoVideoApiHelper : NicoApiHelperBase
     {
-        internal NicoVideoApiHelper(global::LibNiconico.NiconicoApi.Utils.NiconicoAuth auth, global::LibNiconico.NiconicoApi.Utils.NiconicoApiInfoGetCreateInfo createInfo) : base(auth, createInfo)
+        internal NicoVideoApiHelper(NiconicoAuth auth, NiconicoApiInfoGetCreateInfo createInfo) : base(auth, createInfo)
         {
             // NOP
         }

@@ -38,7 +38,7 @@ namespace LibNiconico.NiconicoApi.Internal.Http
         /// Unlike the other Post methods, this one returns no response content. Callers learn only
         /// whether the Task completes or faults.
         /// </summary>
-        Task PostAsync(Uri uri, NicoPostAble constant);
+        Task PostAsync(Uri uri, NicoPostAble content);
 
         Task<NiconicoHttpResponse<string>> PostStringAsync(Uri uri, NicoPostAble content);
 

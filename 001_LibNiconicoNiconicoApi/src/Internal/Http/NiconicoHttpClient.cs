@@ -32,7 +32,7 @@ namespace LibNiconico.NiconicoApi.Internal.Http
             return await request.GetRequestStreamAsync().ConfigureAwait(false);
         }
 
-        private static async Task<HttpWebResponse> getResponseStreamAsync(HttpWebRequest request)
+        private static async Task<HttpWebResponse> getResponseAsync(HttpWebRequest request)
         {
             return (HttpWebResponse)await request.GetResponseAsync().ConfigureAwait(false);
         }
@@ -105,7 +105,7 @@ namespace LibNiconico.NiconicoApi.Internal.Http
 
         private async Task<HttpWebResponse> postAsync(Uri uri, NicoPostAble content)
         {
-            var response = await requestAsync(uri,
+            return await requestAsync(uri,
                 async (HttpWebRequest req) =>
                 {
                     // Method and content type must be set before the request stream is opened,
@@ -123,20 +123,19 @@ namespace LibNiconico.NiconicoApi.Internal.Http
                         await stream.FlushAsync().ConfigureAwait(false);
                     }
 
-                    return await getResponseStreamAsync(req).ConfigureAwait(false);
+                    return await getResponseAsync(req).ConfigureAwait(false);
                 }
             ).ConfigureAwait(false);
-            return response;
         }
 
         public async Task<NiconicoHttpResponse<Stream>> GetStreamAsync(Uri uri)
         {
             try
             {
-                var request = await getAsync(uri).ConfigureAwait(false);
+                var response = await getAsync(uri).ConfigureAwait(false);
 
                 // The caller owns the returned stream and must dispose it to release the response.
-                return new NiconicoHttpResponse<Stream>(request.GetResponseStream(), request);
+                return new NiconicoHttpResponse<Stream>(response.GetResponseStream(), response);
             }
             catch (NiconicoApi.Exceptions.NicoApiException ex)
             {
@@ -223,8 +222,8 @@ namespace LibNiconico.NiconicoApi.Internal.Http
         {
             try
             {
-                var request = await postAsync(uri, content).ConfigureAwait(false);
-                return new NiconicoHttpResponse<Stream>(request.GetResponseStream(), request);
+                var response = await postAsync(uri, content).ConfigureAwait(false);
+                return new NiconicoHttpResponse<Stream>(response.GetResponseStream(), response);
             }
             catch(LibNiconico.NiconicoApi.Exceptions.NicoApiException ex)
             {
@@ -267,7 +266,7 @@ namespace LibNiconico.NiconicoApi.Internal.Http
         /// <param name="uri"></param>
         private async Task<HttpWebResponse> getAsync(Uri uri)
         {
-            return await requestAsync(uri, async req => await getResponseStreamAsync(req).ConfigureAwait(false)).ConfigureAwait(false);
+            return await requestAsync(uri, async req => await getResponseAsync(req).ConfigureAwait(false)).ConfigureAwait(false);
         }
 
         public void SetCookie(Uri uri,Cookie cookie)

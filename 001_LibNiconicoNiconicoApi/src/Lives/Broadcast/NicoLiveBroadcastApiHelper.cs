@@ -28,10 +28,9 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
         {
             // The broadcastable slot info comes from an HTML page. The start, stop, wait and
             // status calls use the XML variant instead.
-            var api = new NiconicoInfoGetApiHtmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient());
             // Each call builds its own login client and disposes it when the call finishes. No
             // client is shared between calls.
-            using (api)
+            using (var api = new NiconicoInfoGetApiHtmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient()))
             {
                 var response = await api.GetAsync(new NicoLiveBroadcastableInfoGetRequestQueryInfo()).ConfigureAwait(false);
                 return NicoLiveBroadcastableInfoGetResponse.Parse(response.Content);
@@ -56,8 +55,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
             // CreateBroadcastFailed and no second request is made.
             if (confirmQueryInfo.FormData.Count > 0)
             {
-                var response = await openCreateLiveBroadcastAccomplished(confirmQueryInfo).ConfigureAwait(false);
-                return response;
+                return await openCreateLiveBroadcastAccomplished(confirmQueryInfo).ConfigureAwait(false);
             }
             else
             {
@@ -85,8 +83,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
         /// <returns>取得結果</returns>
         internal async Task<NicoLiveBroadcastWaitInfoResponse> GetWaitInfoAsync(NicoLiveBroadcastWaitInfoQueryInfo queryInfo)
         {
-            var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient());
-            using (api)
+            using (var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient()))
             {
                 var response = await api.GetAsync(queryInfo).ConfigureAwait(false);
                 return NicoLiveBroadcastWaitInfoResponse.Parse(response.Content);
@@ -95,8 +92,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
 
         private async Task<NicoLiveBroadcastCreateConfirmQueryInfo> openCreateLiveBroadcastConfirmRequestAsync(NicoLiveBroadcastCreateQueryInfo queryInfo)
         {
-            var api = new NiconicoInfoGetApiHtmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient());
-            using (api)
+            using (var api = new NiconicoInfoGetApiHtmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient()))
             {
                 var response = await api.PostAsync(queryInfo).ConfigureAwait(false);
                 return NicoLiveBroadcastCreateConfirmQueryInfo.CreateFrom(response.Content);
@@ -112,13 +108,12 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
             if (queryInfo == null)
                 throw new ArgumentNullException();
 
-            var api = new NiconicoInfoGetApiHtmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient());
-            using (api)
+            using (var api = new NiconicoInfoGetApiHtmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient()))
             {
                 var response = await api.PostAsync(queryInfo).ConfigureAwait(false);
 
-                var r = NicoLiveBroadcastCreateResponse.Parse(response);
-                if (r.ResultCode == NicoLiveBroadcastResultCode.QueueStart)
+                var result = NicoLiveBroadcastCreateResponse.Parse(response);
+                if (result.ResultCode == NicoLiveBroadcastResultCode.QueueStart)
                 {
                     // A QueueStart result means the request was queued. The same confirmation form
                     // is posted again with the wait flag added, and this repeats until the server
@@ -129,7 +124,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
                 }
                 else
                 {
-                    return r;
+                    return result;
                 }
             }
         }
@@ -146,11 +141,11 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
 
             // The start request needs the stream's publish token, so the publish status is fetched
             // first.
-            var r = await getPublishStatusAsync(new NicoLiveGetPublishStatusQueryInfo(liveInfo.LiveId)).ConfigureAwait(false);
+            var statusResponse = await getPublishStatusAsync(new NicoLiveGetPublishStatusQueryInfo(liveInfo.LiveId)).ConfigureAwait(false);
             // A null or empty token returns a failed response without sending the start request.
-            if (!string.IsNullOrEmpty(r.PublishStatus.Token))
+            if (!string.IsNullOrEmpty(statusResponse.PublishStatus.Token))
             {
-                return await StartBroadcastAsync(new NicoLiveBroadcastStartQueryInfo(liveInfo.LiveId, r.PublishStatus.Token)).ConfigureAwait(false);
+                return await StartBroadcastAsync(new NicoLiveBroadcastStartQueryInfo(liveInfo.LiveId, statusResponse.PublishStatus.Token)).ConfigureAwait(false);
             }
             else
             {
@@ -164,8 +159,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
         /// <param name="queryInfo">配信開始用リクエスト情報</param>
         internal async Task<NicoLiveBroadcastStartResponse> StartBroadcastAsync(NicoLiveBroadcastStartQueryInfo queryInfo)
         {
-            var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient());
-            using (api)
+            using (var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient()))
             {
                 var response = await api.GetAsync(queryInfo).ConfigureAwait(false);
                 return NicoLiveBroadcastStartResponse.Parse(response.Content);
@@ -182,12 +176,12 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
             if (liveId == null)
                 throw new ArgumentNullException();
 
-            var r = await getPublishStatusAsync(new NicoLiveGetPublishStatusQueryInfo(liveId)).ConfigureAwait(false);
+            var statusResponse = await getPublishStatusAsync(new NicoLiveGetPublishStatusQueryInfo(liveId)).ConfigureAwait(false);
             // As when starting, a null or empty token returns a failed response and no stop
             // request is sent.
-            if (!string.IsNullOrEmpty(r.PublishStatus.Token))
+            if (!string.IsNullOrEmpty(statusResponse.PublishStatus.Token))
             {
-                return await StopBroadcastAsync(new NicoLiveBroadcastStopQueryInfo(liveId, r.PublishStatus.Token)).ConfigureAwait(false);
+                return await StopBroadcastAsync(new NicoLiveBroadcastStopQueryInfo(liveId, statusResponse.PublishStatus.Token)).ConfigureAwait(false);
             }
             else
             {
@@ -201,8 +195,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
         /// <param name="queryInfo">配信終了用リクエスト情報</param>
         internal async Task<NicoLiveBroadcastStopResponse> StopBroadcastAsync(NicoLiveBroadcastStopQueryInfo queryInfo)
         {
-            var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient());
-            using (api)
+            using (var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient()))
             {
                 var response = await api.GetAsync(queryInfo).ConfigureAwait(false);
                 return NicoLiveBroadcastStopResponse.Parse(response.Content);
@@ -211,8 +204,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
 
         private async Task<NicoLiveGetPublishStatusResponse> getPublishStatusAsync(NicoLiveGetPublishStatusQueryInfo queryInfo)
         {
-            var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient());
-            using (api)
+            using (var api = new NiconicoInfoGetApiXmlImpl(NicoLiveConstant.NICOLIVE_URL, CreateMostLoginApiHttpClient()))
             {
                 var response = await api.GetAsync(queryInfo).ConfigureAwait(false);
                 return NicoLiveGetPublishStatusResponse.Parse(response.Content);

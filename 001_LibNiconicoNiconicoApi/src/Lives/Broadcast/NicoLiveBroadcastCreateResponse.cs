@@ -5,6 +5,7 @@ using System.Xml.Linq;
 using System.Net.Http;
 using LibNiconico.NiconicoApi.Internal.Http;
 using LibNiconico.NiconicoApi.Internal;
+using LibNiconico.NiconicoApi.Lives.Constant;
 
 namespace LibNiconico.NiconicoApi.Lives.Broadcast
 {
@@ -92,16 +93,16 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
         /// </summary>
         internal static NicoLiveBroadcastCreateResponse Parse(NiconicoHttpResponse<XDocument> response)
         {
-            var lastPathSegment = response.ResponseUri.AbsolutePath;
-            var regex = new Regex("lv[0-9]+");
-            var match = regex.Match(lastPathSegment);
+            var path = response.ResponseUri.AbsolutePath;
+            var regex = new Regex(NicoLiveConstant.LIVE_ID_FORMAT);
+            var match = regex.Match(path);
             if (match.Success)
             {
-                if (lastPathSegment.Contains("watch"))
+                if (path.Contains("watch"))
                 {
                     return new NicoLiveBroadcastCreateResponse(NicoLiveBroadcastResultCode.Succeed, "放送枠取得に成功しました") { LiveInfo = new NicoLiveBroadcastableLiveInfo(match.Value) };
                 }
-                else if (lastPathSegment.Contains("editstream"))
+                else if (path.Contains("editstream"))
                 {
                     return new NicoLiveBroadcastCreateResponse(NicoLiveBroadcastResultCode.Queueing, "放送枠取得順番待ちです") { LiveInfo = new NicoLiveBroadcastableLiveInfo(match.Value), Confirm = getConfirm(response.Content) };
                 }
@@ -112,13 +113,13 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
             // Without a decisive URI, the first error item is matched by message text. The more
             // specific phrases are tested before the generic "順番", so reordering these branches
             // changes the result.
-            var errNode = document.Descendants("li").Where(node =>
+            var errorMessages = document.Descendants("li").Where(node =>
             {
                 return (string)node.Attribute("id") == "error_message";
             }).Select(node=>node.Value);
-            if (errNode.Count() > 0)
+            if (errorMessages.Count() > 0)
             {
-                var errMsg = errNode.First();
+                var errMsg = errorMessages.First();
                 if (errMsg.Contains("既にこの時間に予約をしているか") || errMsg.Contains("順番待ちのユーザーがいるため"))
                 {
                     // If the message holds no lv id, the match value is an empty string, and
@@ -132,8 +133,7 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
                 }
                 else if (errMsg.Contains("順番"))
                 {
-                    var returnValue = new NicoLiveBroadcastCreateResponse(NicoLiveBroadcastResultCode.QueueStart, "順番待ちを開始しました");
-                    return returnValue;
+                    return new NicoLiveBroadcastCreateResponse(NicoLiveBroadcastResultCode.QueueStart, "順番待ちを開始しました");
                 }
             }
             // Anything not recognised above, including a page with no error item, is reported as
@@ -147,18 +147,18 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
         /// </summary>
         private static string getConfirm(XDocument document)
         {
-            var toulist = document.Descendants("a").Where(node =>
+            var onclicks = document.Descendants("a").Where(node =>
             {
                 return (string)node.Attribute("class") == "txt12" && node.Attribute("onclick") != null && ((string)node.Attribute("onclick")).Contains("ulck");
             }).Select(node =>
             {
                 return node.Attribute("onclick").Value;
             });
-            if (toulist.Count() > 0)
+            if (onclicks.Count() > 0)
             {
-                var tou = toulist.First();
+                var onclick = onclicks.First();
                 var regex = new Regex("ulck_[0-9]+");
-                var match = regex.Match(tou);
+                var match = regex.Match(onclick);
                 if (match.Success)
                 {
                     return match.Value;

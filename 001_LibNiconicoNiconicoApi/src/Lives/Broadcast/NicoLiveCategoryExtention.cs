@@ -184,14 +184,14 @@ namespace LibNiconico.NiconicoApi.Lives.Broadcast
                 {
                     throw new ArgumentNullException();
                 }
-                var c = value.ToCharArray().Where(charctor =>
+                var hashMarks = value.ToCharArray().Where(character =>
                     {
-                        return charctor == '#';
+                        return character == '#';
                     });
-                var length = c.Count();
-                if (length >= 2)
+                var hashCount = hashMarks.Count();
+                if (hashCount >= 2)
                     throw new ArgumentException();
-                if (length == 1)
+                if (hashCount == 1)
                 {
                     if (value[0] == '#')
                     {

@@ -57,8 +57,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveThreadCommentHandler value2 = (NicoLiveThreadCommentHandler)Delegate.Combine(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveThreadCommentHandler>(ref this.threadReceived, value2, handler);
+                    NicoLiveThreadCommentHandler updated = (NicoLiveThreadCommentHandler)Delegate.Combine(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveThreadCommentHandler>(ref this.threadReceived, updated, handler);
                 }
                 while (current != handler);
             }
@@ -69,8 +69,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveThreadCommentHandler value2 = (NicoLiveThreadCommentHandler)Delegate.Remove(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveThreadCommentHandler>(ref this.threadReceived, value2, handler);
+                    NicoLiveThreadCommentHandler updated = (NicoLiveThreadCommentHandler)Delegate.Remove(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveThreadCommentHandler>(ref this.threadReceived, updated, handler);
                 }
                 while (current != handler);
             }
@@ -87,8 +87,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveChatResultCommentHandler value2 = (NicoLiveChatResultCommentHandler)Delegate.Combine(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveChatResultCommentHandler>(ref this.chatResultReceived, value2, handler);
+                    NicoLiveChatResultCommentHandler updated = (NicoLiveChatResultCommentHandler)Delegate.Combine(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveChatResultCommentHandler>(ref this.chatResultReceived, updated, handler);
                 }
                 while (current != handler);
             }
@@ -99,8 +99,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveChatResultCommentHandler value2 = (NicoLiveChatResultCommentHandler)Delegate.Remove(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveChatResultCommentHandler>(ref this.chatResultReceived, value2, handler);
+                    NicoLiveChatResultCommentHandler updated = (NicoLiveChatResultCommentHandler)Delegate.Remove(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveChatResultCommentHandler>(ref this.chatResultReceived, updated, handler);
                 }
                 while (current != handler);
             }
@@ -117,8 +117,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveChatCommentHandler value2 = (NicoLiveChatCommentHandler)Delegate.Combine(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveChatCommentHandler>(ref this.chatReceived, value2, handler);
+                    NicoLiveChatCommentHandler updated = (NicoLiveChatCommentHandler)Delegate.Combine(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveChatCommentHandler>(ref this.chatReceived, updated, handler);
                 }
                 while (current != handler);
             }
@@ -129,8 +129,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveChatCommentHandler value2 = (NicoLiveChatCommentHandler)Delegate.Remove(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveChatCommentHandler>(ref this.chatReceived, value2, handler);
+                    NicoLiveChatCommentHandler updated = (NicoLiveChatCommentHandler)Delegate.Remove(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveChatCommentHandler>(ref this.chatReceived, updated, handler);
                 }
                 while (current != handler);
             }
@@ -147,8 +147,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveCloseHandler value2 = (NicoLiveCloseHandler)Delegate.Combine(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveCloseHandler>(ref this.closed, value2, handler);
+                    NicoLiveCloseHandler updated = (NicoLiveCloseHandler)Delegate.Combine(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveCloseHandler>(ref this.closed, updated, handler);
                 }
                 while (current != handler);
             }
@@ -159,8 +159,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveCloseHandler value2 = (NicoLiveCloseHandler)Delegate.Remove(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveCloseHandler>(ref this.closed, value2, handler);
+                    NicoLiveCloseHandler updated = (NicoLiveCloseHandler)Delegate.Remove(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveCloseHandler>(ref this.closed, updated, handler);
                 }
                 while (current != handler);
             }
@@ -185,8 +185,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveReadExceptionHandler value2 = (NicoLiveReadExceptionHandler)Delegate.Combine(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveReadExceptionHandler>(ref this.readException, value2, handler);
+                    NicoLiveReadExceptionHandler updated = (NicoLiveReadExceptionHandler)Delegate.Combine(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveReadExceptionHandler>(ref this.readException, updated, handler);
                 }
                 while (current != handler);
             }
@@ -197,8 +197,8 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 do
                 {
                     handler = current;
-                    NicoLiveReadExceptionHandler value2 = (NicoLiveReadExceptionHandler)Delegate.Remove(handler, value);
-                    current = Interlocked.CompareExchange<NicoLiveReadExceptionHandler>(ref this.readException, value2, handler);
+                    NicoLiveReadExceptionHandler updated = (NicoLiveReadExceptionHandler)Delegate.Remove(handler, value);
+                    current = Interlocked.CompareExchange<NicoLiveReadExceptionHandler>(ref this.readException, updated, handler);
                 }
                 while (current != handler);
             }
@@ -392,7 +392,7 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
 
         async Task Pings() 
         {
-            int i = 0;
+            int errorCount = 0;
             while (this.Connected) 
             {
                 try
@@ -414,13 +414,13 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                     {
                         await sendKeepAlive().ConfigureAwait(false);
                     }
-                    i = 0;
+                    errorCount = 0;
                 }
                 catch (Exception ex) 
                 {
                     // A success resets the failure counter. Close is raised from the fifth failure
-                    // in a row onward, because i must already exceed 3.
-                    if (i > 3) 
+                    // in a row onward, because errorCount must already exceed 3.
+                    if (errorCount > 3) 
                     {
                         // Close runs even when onClose throws for want of a Closed handler.
                         try
@@ -432,7 +432,7 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                             this.Close();
                         }
                     }
-                    i++;
+                    errorCount++;
                 }
 
                 await Task.Delay(KeepAliveTimeSpan).ConfigureAwait(false);
@@ -456,14 +456,9 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 throw new NicoApiException("このクライアントではコメントの送信を行うことができません");
             }
 
-            // current is the same object that the lambda below reads through submitChatInfo. The
-            // post key stored here is what goes into the postkey attribute.
-            var current = this.submitChatInfo;
-
             // A post key is fetched for every comment sent, using the block of the latest comment
-            // number received.
-            string postkey = await getPostKeyAsync().ConfigureAwait(false);
-            current.LastPostKey = postkey;
+            // number received. The key stored here is what goes into the postkey attribute.
+            this.submitChatInfo.LastPostKey = await getPostKeyAsync().ConfigureAwait(false);
 
             await base.SendAsync(submitChatComment, (message) =>
             {
@@ -486,9 +481,7 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
             // The cast to int applies to the milliseconds before the integer division by 10, so
             // vpos counts hundredths of a second since OpenTime. For example, 90,000 ms after
             // opening gives a vpos of 9000, and a time before OpenTime gives a negative value.
-            int vpos = (int)(time - submitChatInfo.OpenTime).TotalMilliseconds / 10;
-
-            return vpos;
+            return (int)(time - submitChatInfo.OpenTime).TotalMilliseconds / 10;
         }
 
         private void updateTime(DateTime dateTime)

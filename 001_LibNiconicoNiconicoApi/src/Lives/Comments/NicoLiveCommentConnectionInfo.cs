@@ -40,7 +40,7 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
         /// UserDomain, not a separate locale field.
         /// </summary>
         internal static NicoLiveCommentConnectionInfo Create(NicoPlayerStatus playerStatus, NicoLiveHistory history) {
-            var result = new NicoLiveCommentConnectionInfo {
+            return new NicoLiveCommentConnectionInfo {
                 DefaultCommunity = playerStatus.Stream.DefaultCommunity,
                 Host = playerStatus.Ms.Addr,
                 Id = playerStatus.Stream.Id,
@@ -57,7 +57,6 @@ namespace LibNiconico.NiconicoApi.Lives.Comments
                 IsPremium = playerStatus.User.IsPremium,
                 History = history
             };
-            return result;
         }
     }
 }

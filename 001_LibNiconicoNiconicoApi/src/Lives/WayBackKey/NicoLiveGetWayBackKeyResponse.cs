@@ -20,10 +20,9 @@ namespace LibNiconico.NiconicoApi.Lives.WayBackKey
         /// A missing "waybackkey" entry gives "" instead of null.
         /// </summary>
         public static NicoLiveGetWayBackKeyResponse Parse(QueryStrings queryStrings) {
-            var result = new NicoLiveGetWayBackKeyResponse(queryStrings) {
+            return new NicoLiveGetWayBackKeyResponse(queryStrings) {
                 WayBackKey = queryStrings["waybackkey"] ?? ""
             };
-            return result;
         }
     }
 }

@@ -15,31 +15,31 @@ namespace LibNiconico.NiconicoApi.User.Thumb
             // leaving whichever of the two fields were not yet set as empty strings.
             try
             {
-                var nicovideo_user_response = document.Element("html").Element("body");
+                var body = document.Element("html").Element("body");
 
-                var userimg_r = from element in nicovideo_user_response.Descendants("div")
+                var userImageLinks = from element in body.Descendants("div")
                               where (string)element.Attribute("class") == "user_img" && element.Element("a") != null
                               select element.Element("a");
 
                 // An img without a src attribute makes .Value throw, which abandons both the image
                 // and the name lookups.
-                var elements_r = from element2 in userimg_r
-                               where element2 != null && element2.Element("img") != null
-                               select element2.Element("img").Attribute("src").Value;
-                if (elements_r.Count() > 0)
+                var userImagePaths = from link in userImageLinks
+                               where link != null && link.Element("img") != null
+                               select link.Element("img").Attribute("src").Value;
+                if (userImagePaths.Count() > 0)
                 {
-                    this.UserImagePath = elements_r.First();
+                    this.UserImagePath = userImagePaths.First();
                 }
 
 
                 // Takes the text of the first child element of the link, or the link's own text
                 // when it holds only text.
-                var last_res_body_inner = from element in nicovideo_user_response.Descendants("p")
+                var userNames = from element in body.Descendants("p")
                                           where element.Attribute("class") != null && element.Element("a") != null && element.Element("a").FirstNode != null
                                           select (element.Element("a").Elements().FirstOrDefault() ?? element.Element("a")).Value;
-                if (last_res_body_inner.Count() > 0)
+                if (userNames.Count() > 0)
                 {
-                    this.UserName = last_res_body_inner.First();
+                    this.UserName = userNames.First();
                 }
             }
             catch (Exception)

@@ -323,9 +323,9 @@ namespace LibNiconico.NiconicoApi.Videos.Comments
         {
             using (NiconicoInfoGetApiXmlImpl api = new NiconicoInfoGetApiXmlImpl(NicoVideoConstant.NICOVIDEO_URL, NiconicoHttpClient.CreateNiconicoApi(Auth)))
             {
-                var messageCOmment = (await api.GetAsync(queryInfo).ConfigureAwait(false)).Content.Element("packet");
+                var packet = (await api.GetAsync(queryInfo).ConfigureAwait(false)).Content.Element("packet");
 
-                privateReadXmlMessage(messageCOmment);
+                privateReadXmlMessage(packet);
             } 
         }
     }

@@ -67,14 +67,14 @@ namespace LibNiconico.NiconicoApi.Videos.ThumbInfo
             // Descendants matches "tags" at any depth, not just direct children. The Select calls
             // are deferred. Each enumeration re-reads the XML and creates new NicoVideoTag
             // objects, so reference equality between two passes does not hold.
-            return element.Descendants("tags").Select(tagsEnum => new NicoVideoTags()
+            return element.Descendants("tags").Select(tagsElement => new NicoVideoTags()
             {
-                Domein = tagsEnum.GetAttributeAsString("domain"),
-                Value = tagsEnum.Descendants("tag").Select(tags => new NicoVideoTag()
+                Domein = tagsElement.GetAttributeAsString("domain"),
+                Value = tagsElement.Descendants("tag").Select(tagElement => new NicoVideoTag()
                 {
-                    Category = tags.GetAttributeAsBool("category"),
-                    Lock = tags.GetAttributeAsBool("lock"),
-                    Tag = (string)tags.Value
+                    Category = tagElement.GetAttributeAsBool("category"),
+                    Lock = tagElement.GetAttributeAsBool("lock"),
+                    Tag = tagElement.Value
                 })
             });
         }

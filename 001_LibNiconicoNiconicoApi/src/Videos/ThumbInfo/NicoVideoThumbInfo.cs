@@ -111,7 +111,7 @@ namespace LibNiconico.NiconicoApi.Videos.ThumbInfo
         /// exception carrying the element name. Any other exception from the lookup or parsing
         /// propagates unchanged.
         /// </summary>
-        private static TimeSpan ParseNicoVideoLngh(XElement element, string name)
+        private static TimeSpan ParseNicoVideoLength(XElement element, string name)
         {
             try
             {
@@ -130,28 +130,26 @@ namespace LibNiconico.NiconicoApi.Videos.ThumbInfo
         /// </summary>
         internal static NicoVideoThumbInfo Parse(XDocument document)
         {
-            // The casts on helper results convert to the property types. If a helper returns a
-            // nullable or a base type for a missing element, the cast throws here, not later.
             return document.Root.Parse<NicoVideoThumbInfo>("thumb", item => new NicoVideoThumbInfo()
             {
-                VideoId = (string)item.GetElementAsString("video_id"),
-                CommentNum = (int)item.GetElementAsInt("comment_num"),
-                Description = (string)item.GetElementAsString("description"),
-                Embeddable = (bool)item.GetElementAsBool("embeddable"),
-                FirstRetrieve = (DateTime)item.GetElementAsDateTime("first_retrieve"),
-                LastResBody = (string)item.GetElementAsString("last_res_body"),
-                Length = ParseNicoVideoLngh(item, "length"),
-                MovieType = (string)item.GetElementAsString("movie_type"),
-                MyListCounter = (int)item.GetElementAsInt("mylist_counter"),
-                NoLivePlay = (bool)item.GetElementAsBool("no_live_play"),
-                SizeHigh = (int)item.GetElementAsInt("size_high"),
-                SizeLow = (int)item.GetElementAsInt("size_low"),
-                ThumbnailUrl = (Uri)item.GetElementAsUri("thumbnail_url"),
-                ThumbType = (string)item.GetElementAsString("thumb_type"),
-                Title = (string)item.GetElementAsString("title"),
-                UserId = (string)item.GetElementAsString("user_id"),
-                ViewCounter = (int)item.GetElementAsInt("view_counter"),
-                WatchUrl = (Uri)item.GetElementAsUri("watch_url"),
+                VideoId = item.GetElementAsString("video_id"),
+                CommentNum = item.GetElementAsInt("comment_num"),
+                Description = item.GetElementAsString("description"),
+                Embeddable = item.GetElementAsBool("embeddable"),
+                FirstRetrieve = item.GetElementAsDateTime("first_retrieve"),
+                LastResBody = item.GetElementAsString("last_res_body"),
+                Length = ParseNicoVideoLength(item, "length"),
+                MovieType = item.GetElementAsString("movie_type"),
+                MyListCounter = item.GetElementAsInt("mylist_counter"),
+                NoLivePlay = item.GetElementAsBool("no_live_play"),
+                SizeHigh = item.GetElementAsInt("size_high"),
+                SizeLow = item.GetElementAsInt("size_low"),
+                ThumbnailUrl = item.GetElementAsUri("thumbnail_url"),
+                ThumbType = item.GetElementAsString("thumb_type"),
+                Title = item.GetElementAsString("title"),
+                UserId = item.GetElementAsString("user_id"),
+                ViewCounter = item.GetElementAsInt("view_counter"),
+                WatchUrl = item.GetElementAsUri("watch_url"),
                 Tags = NicoVideoTags.Parse(item)
             });
         }

@@ -3,7 +3,7 @@ namespace LibNiconico.NiconicoApi.Videos.WayBackKey {
     using LibNiconico.NiconicoApi.Extentions;
     using LibNiconico.NiconicoApi.Internal;
     /// <summary>
-    /// <see cref="INicoUrlAble"/>の、WayBackKeyAPI実装。
+    /// <see cref="NicoUrlAble"/>の、WayBackKeyAPI実装。
     /// </summary>
     sealed class NicoVideoGetWayBackKeyQueryInfo : NicoUrlAble {
         /// <summary>
@@ -18,13 +18,13 @@ namespace LibNiconico.NiconicoApi.Videos.WayBackKey {
         internal Int32 LangageId { get; set; }
 
         /// <summary>
-        /// <see cref="INicoUrlAble"/>の、WayBackKeyAPIクエリクラスを初期化します。
+        /// <see cref="NicoUrlAble"/>の、WayBackKeyAPIクエリクラスを初期化します。
         /// </summary>
         /// <param name="thread">スレッドID</param>
         internal NicoVideoGetWayBackKeyQueryInfo(string thread) : this(thread, 0) { }
 
         /// <summary>
-        /// <see cref="INicoUrlAble"/>の、WayBackKeyAPIクエリクラスを初期化します。
+        /// <see cref="NicoUrlAble"/>の、WayBackKeyAPIクエリクラスを初期化します。
         /// </summary>
         /// <param name="thread">スレッドID</param>
         /// <param name="langageId">言語Id</param>

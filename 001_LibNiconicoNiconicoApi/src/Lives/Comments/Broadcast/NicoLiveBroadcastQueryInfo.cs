@@ -61,19 +61,19 @@ namespace LibNiconico.NiconicoApi.Lives.Comments.Broadcast
         /// </summary>
         internal override byte[] AsPostData()
         {
-            var s = new MemoryStream();
-            var qs = new QueryStrings();
-            qs.Add("token", Token);
-            qs.Add("body", Body);
+            var stream = new MemoryStream();
+            var query = new QueryStrings();
+            query.Add("token", Token);
+            query.Add("body", Body);
             // Mail commands are joined with single spaces. For example "184" and "red" become "184
             // red", and an empty collection sends an empty string.
-            qs.Add("mail", String.Join(" ", Mails));
-            qs.Add("is184", Is184 ? "true" : "false");
-            using (var writer = new StreamWriter(s))
+            query.Add("mail", String.Join(" ", Mails));
+            query.Add("is184", Is184 ? "true" : "false");
+            using (var writer = new StreamWriter(stream))
             {
-                writer.Write(qs.ToString());
+                writer.Write(query.ToString());
             }
-            return s.ToArray();
+            return stream.ToArray();
         }
     }
     /// <summary>

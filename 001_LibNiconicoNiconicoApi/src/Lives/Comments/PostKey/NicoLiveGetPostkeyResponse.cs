@@ -20,10 +20,9 @@ namespace LibNiconico.NiconicoApi.Lives.Comments.PostKey
         /// never get null.
         /// </summary>
         internal static NicoLiveGetPostkeyResponse Parse(QueryStrings querys) {
-            var result = new NicoLiveGetPostkeyResponse(querys) {
+            return new NicoLiveGetPostkeyResponse(querys) {
                 PostKey = querys.Where(query => query.Key == "postkey").Select(query => query.Value).FirstOrDefault() ?? ""
             };
-            return result;
         }
     }
 }

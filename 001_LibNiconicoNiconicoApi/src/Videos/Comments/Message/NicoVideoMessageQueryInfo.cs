@@ -61,20 +61,20 @@ namespace LibNiconico.NiconicoApi.Videos.Comments.Message
 
         internal override string AsQuery()
         {
-            var q = new QueryStrings();
-            q.Add("version", this.Version);
-            q.Add("thread", this.Thread);
-            q.Add("res_from", this.ResFrom.ToString());
+            var query = new QueryStrings();
+            query.Add("version", this.Version);
+            query.Add("thread", this.Thread);
+            query.Add("res_from", this.ResFrom.ToString());
 
             // Zero or less leaves res_before out.
             if (this.ResBefore > 0)
-                q.Add("res_before", this.ResBefore.ToString());
+                query.Add("res_before", this.ResBefore.ToString());
             // An empty key leaves waybackkey out; a null key is not equal to "" and is passed on
             // to Add.
             if (this.WayBackKey != "")
-                q.Add("waybackkey", this.WayBackKey);
+                query.Add("waybackkey", this.WayBackKey);
 
-            return q.ToString();
+            return query.ToString();
         }
     }
 }

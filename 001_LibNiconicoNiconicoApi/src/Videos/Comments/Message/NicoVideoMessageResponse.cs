@@ -14,8 +14,7 @@ namespace LibNiconico.NiconicoApi.Videos.Comments.Message
 
         public static NicoVideoMessageResponse Parse(XDocument document)
         {
-            var result = new NicoVideoMessageResponse(document);
-            return result;
+            return new NicoVideoMessageResponse(document);
         }
     }
 }

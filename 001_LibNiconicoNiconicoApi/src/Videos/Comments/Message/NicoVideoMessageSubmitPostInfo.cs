@@ -33,10 +33,10 @@ namespace LibNiconico.NiconicoApi.Videos.Comments.Message
             // Disposing the writer flushes the text and closes the stream, but ToArray still works
             // on a closed MemoryStream.
             var memoryStream = new MemoryStream();
-            using (StreamWriter s = new StreamWriter(memoryStream))
+            using (StreamWriter writer = new StreamWriter(memoryStream))
             {
                 // The XML goes out in the writer's default encoding, which is UTF-8.
-                s.Write(this.Message.ToString());
+                writer.Write(this.Message.ToString());
             }
 
             return memoryStream.ToArray();
