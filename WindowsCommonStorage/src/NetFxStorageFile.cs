@@ -85,11 +85,11 @@ namespace WindowsCommonStorage
         protected internal override async Task ProtectedDeleteAsync()
         {
             // Passes the current synchronization context as the state argument to the private
-            // overload, which ignores it.
-            await Task.Factory.StartNew(this.ProtectedDeleteAsync, SynchronizationContext.Current).ConfigureAwait(false);
+            // Delete, which ignores it.
+            await Task.Factory.StartNew(this.Delete, SynchronizationContext.Current).ConfigureAwait(false);
         }
 
-        private void ProtectedDeleteAsync(object sender)
+        private void Delete(object sender)
         {
             EnvironmentFile.Delete();
         }
@@ -108,10 +108,10 @@ namespace WindowsCommonStorage
         {
             // FileMode.Open never creates a file, so a missing file fails inside the returned
             // task.
-            return await Task.Factory.StartNew<FileStream>(this.ProtectedOpenStreamAsync, SynchronizationContext.Current).ConfigureAwait(false);
+            return await Task.Factory.StartNew<FileStream>(this.OpenStream, SynchronizationContext.Current).ConfigureAwait(false);
         }
 
-        private FileStream ProtectedOpenStreamAsync(object sender)
+        private FileStream OpenStream(object sender)
         {
             return EnvironmentFile.Open(FileMode.Open);
         }
